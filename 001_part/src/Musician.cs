@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public class Musician : Singleton<Musician> { }

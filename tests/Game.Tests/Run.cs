@@ -1,0 +1,73 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+/// <summary>Starts the Player and the game server stand-in as programs, as the README does.</summary>
+public static class Run
+{
+	public static string NewData()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	/// <summary>Feeds the script to the Player; its standard output and exit code.</summary>
+	public static string Player(string data, string script, Server server = null, string platform = "ANDROID")
+	{
+		int code;
+		return Player(data, script, out code, server, platform);
+	}
+
+	public static string Player(string data, string script, out int exitCode, Server server = null, string platform = "ANDROID")
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --platform " + platform)
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+		};
+		info.Environment["GAME_DATA"] = data;
+		info.Environment["GAME_SERVER"] = server == null ? "http://127.0.0.1:9" : server.Url;
+		using (Process p = Process.Start(info))
+		{
+			p.ErrorDataReceived += (s, e) => { };
+			p.BeginErrorReadLine();
+			p.StandardInput.Write(script.Replace(";", "\n") + "\n");
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			if (!p.WaitForExit(120000)) p.Kill();
+			exitCode = p.ExitCode;
+			return output;
+		}
+	}
+
+	/// <summary>The game server stand-in on a free port, stopped when disposed.</summary>
+	public sealed class Server : IDisposable
+	{
+		readonly Process process;
+		public readonly string Url;
+
+		public Server()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Url = "http://127.0.0.1:" + port;
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" " + port)
+			{
+				RedirectStandardOutput = true, UseShellExecute = false,
+			};
+			process = Process.Start(info);
+			process.StandardOutput.ReadLine();
+			process.BeginOutputReadLine();
+		}
+
+		public void Dispose()
+		{
+			process.Kill();
+			process.Dispose();
+		}
+	}
+}
