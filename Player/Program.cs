@@ -13,7 +13,7 @@ public static class Program
 		if (at >= 0 && at + 1 < args.Length) PlatformManager.platform = (PLATFORMTYPE)Enum.Parse(typeof(PLATFORMTYPE), args[at + 1], true);
 
 		SceneBuilder.Build();
-		EngineHost.Frame();
+		Run(new[] { "wait", "0" }, "");
 		string line;
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -67,7 +67,12 @@ public static class Program
 				break;
 		}
 		EngineHost.Frame();
+		opened.RemoveAll(p => !p.moved);
+		opened.AddRange(PopupManager.popupList.Values.Where(p => p.moved && !opened.Contains(p)));
 	}
+
+	// Open popups in the order they opened: the last is on top.
+	static readonly List<Popup> opened = new List<Popup>();
 
 	// What is on screen, topmost first: message panels, open popups, the guide, the current main
 	// panel and, on MAIN, the guild panel.
@@ -77,7 +82,7 @@ public static class Program
 		List<KeyValuePair<string, GameObject>> list = new List<KeyValuePair<string, GameObject>>();
 		foreach (MonoBehaviour m in new MonoBehaviour[] { panels.OneBtnMessage, panels.TwoBtnMessage, panels.TwoBtnImgMessage })
 			if (m.gameObject.activeInHierarchy) list.Add(new KeyValuePair<string, GameObject>("message " + m.name, m.gameObject));
-		foreach (Popup popup in PopupManager.popupList.Values.Where(p => p.moved))
+		foreach (Popup popup in Enumerable.Reverse(opened))
 			list.Add(new KeyValuePair<string, GameObject>("popup " + popup.type, popup.gameObject));
 		if (GameManger.GetInstance.panelGuide.gameObject.activeInHierarchy)
 			list.Add(new KeyValuePair<string, GameObject>("guide", GameManger.GetInstance.panelGuide.gameObject));
@@ -112,10 +117,11 @@ public static class Program
 			UILabel label = go.GetComponent<UILabel>();
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (input != null) Console.WriteLine(indent + "input " + go.name + ": " + input.value);
-			else if (go.GetComponent<UIButton>() != null) Console.WriteLine(indent + "button " + go.name);
+			else if (go.GetComponent<UIButton>() != null) Console.WriteLine(indent + "button " + go.name + (sprite != null && sprite.spriteName != "button" ? " (" + sprite.spriteName + ")" : ""));
 			else if (label != null && label.enabled) Console.WriteLine(indent + go.name + ": " + label.text.Replace("\n", "\\n"));
 			else if (sprite != null && sprite.enabled)
 				Console.WriteLine(indent + "sprite " + go.name + " (" + sprite.spriteName + (sprite.fillAmount < 1f ? string.Format(", fill {0:0.00}", sprite.fillAmount) : "") + ")");
+			else if (child.childCount > 0) Console.WriteLine(indent + "[" + go.name + "]");
 			Print(child, indent + "  ");
 		}
 	}

@@ -11,6 +11,8 @@ public static class SceneBuilder
 	{
 		EngineHost.BeginScene();
 
+		// Creation order is the order of the Start calls: the services, the server link and the
+		// popups start before GameManger, whose Start may log in at once.
 		Camera mainCamera = New("Main Camera", null).AddComponent<Camera>();
 		Camera uiCamera = New("UI Camera", null).AddComponent<Camera>();
 		Camera facebookCamera = New("UI Facebook Camera", null).AddComponent<Camera>();
@@ -20,11 +22,15 @@ public static class SceneBuilder
 		services.GetComponent<Custodian>().getAudioBGM = services.AddComponent<AudioSource>();
 
 		GameObject root = New("UI Root", null);
-		GameManger game = New("GameManger", root.transform).AddComponent<GameManger>();
-		PanelManager panels = New("PanelManager", root.transform).AddComponent<PanelManager>();
-		PlatformManager platforms = New("PlatformManager", root.transform).AddComponent<PlatformManager>();
 		UserDataBounder bounder = New("UserDataBounder", root.transform).AddComponent<UserDataBounder>();
+		PlatformManager platforms = New("PlatformManager", root.transform).AddComponent<PlatformManager>();
 		New("AdmobManager", root.transform).AddComponent<AdmobManager>();
+		Transform popups = New("PopupManager", root.transform).AddComponent<PopupManager>().transform;
+		foreach (POPTYPE type in new[] { POPTYPE.QUIT, POPTYPE.ONEBUTTON_MESSAGE, POPTYPE.SIGNUP, POPTYPE.LEADERBOARD,
+			POPTYPE.CHARACTER, POPTYPE.OPTION, POPTYPE.NOTENOUGH, POPTYPE.ITEM, POPTYPE.MESSAGE })
+			Popup<PopPanel>(popups, type);
+		PanelManager panels = New("PanelManager", root.transform).AddComponent<PanelManager>();
+		GameManger game = New("GameManger", root.transform).AddComponent<GameManger>();
 
 		panels.mainViewCam = mainCamera.transform;
 		panels.backSpace = New("backSpace", root.transform);
@@ -95,24 +101,99 @@ public static class SceneBuilder
 		panels.OneBtnMessage = MessagePanel<OneButtonMessagePanel>(root.transform, "OneBtnMessage", "Ok");
 		panels.TwoBtnMessage = MessagePanel<TwoButtonMessagePanel>(root.transform, "TwoBtnMessage", "Yes", "No");
 		panels.TwoBtnImgMessage = MessagePanel<TwoButtonImageMessagePanel>(root.transform, "TwoBtnImgMessage", "Yes", "No");
-		panels.OneBtnMessage.Label = panels.OneBtnMessage.GetComponentInChildren<UILabel>();
-		panels.TwoBtnMessage.Label = panels.TwoBtnMessage.GetComponentInChildren<UILabel>();
-		panels.TwoBtnImgMessage.Label = panels.TwoBtnImgMessage.GetComponentInChildren<UILabel>();
+		panels.OneBtnMessage.Label = panels.OneBtnMessage.GetComponentsInChildren<UILabel>(true)[0];
+		panels.TwoBtnMessage.Label = panels.TwoBtnMessage.GetComponentsInChildren<UILabel>(true)[0];
+		panels.TwoBtnImgMessage.Label = panels.TwoBtnImgMessage.GetComponentsInChildren<UILabel>(true)[0];
 
-		BuildPopups(New("PopupManager", root.transform).AddComponent<PopupManager>().transform, game);
+		FillPopups(popups, game);
 
 		EngineHost.EndScene();
 	}
 
-	static void BuildPopups(Transform parent, GameManger game)
+	static PopPanel PopupOf(Transform popups, POPTYPE type)
 	{
-		PopPanel quit = Popup<PopPanel>(parent, POPTYPE.QUIT);
+		return popups.Find(type.ToString()).GetComponent<PopPanel>();
+	}
+
+	static void FillPopups(Transform popups, GameManger game)
+	{
+		PopPanel quit = PopupOf(popups, POPTYPE.QUIT);
 		Label(quit.transform, "question", "Do you want to quit?");
 		Button(quit.transform, "BtnQuitClick", quit);
 
-		PopPanel message = Popup<PopPanel>(parent, POPTYPE.ONEBUTTON_MESSAGE);
+		PopPanel message = PopupOf(popups, POPTYPE.ONEBUTTON_MESSAGE);
 		message.isEvent = true;
 		message.lb_event = Label(message.transform, "lb_event", "");
+
+		PopPanel signup = PopupOf(popups, POPTYPE.SIGNUP);
+		signup.signup_id = Input(signup.transform, "signup_id");
+		signup.signup_pw = Input(signup.transform, "signup_pw");
+		signup.signup_pw_confirm = Input(signup.transform, "signup_pw_confirm");
+		signup.signup_address = Input(signup.transform, "signup_address");
+		Button(signup.transform, "BtnSignUp", signup);
+
+		// LEADERBOARD: the ticket icons, the heart timer, the rows and the user's own row.
+		PopPanel board = PopupOf(popups, POPTYPE.LEADERBOARD);
+		board._uiActionPoints = Enumerable.Range(1, 5).Select(i => Sprite(board.transform, "_uiActionPoints", "heart")).ToArray();
+		board.lbActionPoint = Label(board.transform, "lbActionPoint", "");
+		board.heartTimer = Label(board.transform, "heartTimer", "");
+		board.leaderBoardScroll = New("leaderBoardScroll", board.transform).AddComponent<UIScrollView>();
+		board.leaderBoardGrid = New("leaderBoardGrid", board.leaderBoardScroll.transform).AddComponent<UIGrid>();
+		board.leaderBoardPanel = BoardRow(null, "LeaderBoardPanel");
+		EngineHost.MarkPrefab(board.leaderBoardPanel.gameObject);
+		board.myLeaderBoard = BoardRow(board.transform, "myLeaderBoard");
+		Button(board.transform, "BtnGoClick", board);
+
+		PopPanel character = PopupOf(popups, POPTYPE.CHARACTER);
+		for (int face = 1; face <= Faces; face++) Button(character.transform, "SelectCharacter", character, face);
+
+		PopPanel option = PopupOf(popups, POPTYPE.OPTION);
+		option.musicToggle = Toggle(option.transform, "OptionSoundOnClick", option);
+		option.effectToggle = Toggle(option.transform, "OptionEffectOnClick", option);
+		option.option_address = Input(option.transform, "option_address");
+		Button(option.transform, "BtnOptionClose", option);
+		Button(option.transform, "BtnLogoutClick", option);
+
+		PopPanel notEnough = PopupOf(popups, POPTYPE.NOTENOUGH);
+		Label(notEnough.transform, "notice", "Not enough hearts.");
+		Button(notEnough.transform, "BtnShop", notEnough);
+
+		PopPanel item = PopupOf(popups, POPTYPE.ITEM);
+		game.equipItemSlots = Enumerable.Range(1, 3).Select(i => Sprite(item.transform, "equipItemSlot" + i, "").gameObject.AddComponent<EquipItemSlot>()).ToArray();
+		Button(item.transform, "SelectItemBoom", game);
+		Button(item.transform, "SelectItemManifier", game);
+		Button(item.transform, "SelectItemClock", game);
+		Button(item.transform, "BtnStartClick", item);
+	}
+
+	const int Faces = 4;
+
+	// A leaderboard row: name, rank or a top-three badge, week score, face.
+	static LeaderBoardPanel BoardRow(Transform parent, string name)
+	{
+		LeaderBoardPanel row = New(name, parent).AddComponent<LeaderBoardPanel>();
+		row._uiRank = Label(row.transform, "_uiRank", "");
+		row._uiTopRanks = Enumerable.Range(1, 3).Select(i => Sprite(row.transform, "_uiTopRanks", "badge_" + i)).ToArray();
+		row._uiUsername = Label(row.transform, "_uiUsername", "");
+		row._uiScore = Label(row.transform, "_uiScore", "");
+		row._uiFace = Sprite(row.transform, "_uiFace", "");
+		row._uiBack = Sprite(row.transform, "_uiBack", "row_back");
+		row._uiBack.gameObject.AddComponent<UIDragScrollView>();
+		GameObject samples = New("faces", row.transform);
+		row._uiFaceSamples = Enumerable.Range(1, Faces).Select(i => Sprite(samples.transform, "face", "face_" + i)).ToArray();
+		samples.SetActive(false);
+		return row;
+	}
+
+	// A switch button whose look WellemexToggle flips and whose onClick changes the setting.
+	static WellemexToggle Toggle(Transform parent, string method, MonoBehaviour target)
+	{
+		UIButton button = Button(parent, method, target);
+		WellemexToggle toggle = button.gameObject.AddComponent<WellemexToggle>();
+		toggle.sprite = button.GetComponent<UISprite>();
+		toggle.onSprite = toggle.sprite.spriteName = "switch_on";
+		toggle.offSprite = "switch_off";
+		return toggle;
 	}
 
 	static MainPanel MainPanelOf(Transform parent, MAINPANELTYPE type)
@@ -172,13 +253,13 @@ public static class SceneBuilder
 		return go.AddComponent<UIInput>();
 	}
 
-	/// <summary>A button named after the method its onClick calls on the target.</summary>
-	public static UIButton Button(Transform parent, string method, MonoBehaviour target)
+	/// <summary>A button named after the method its onClick calls on the target, and its arguments.</summary>
+	public static UIButton Button(Transform parent, string method, MonoBehaviour target, params object[] parameters)
 	{
-		GameObject go = New(method, parent);
+		GameObject go = New(method + string.Concat(parameters), parent);
 		go.AddComponent<UISprite>().spriteName = "button";
 		UIButton button = go.AddComponent<UIButton>();
-		button.onClick.Add(new EventDelegate(target, method));
+		button.onClick.Add(new EventDelegate(target, method) { parameters = parameters.Length == 0 ? null : parameters });
 		return button;
 	}
 }

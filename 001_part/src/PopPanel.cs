@@ -198,6 +198,18 @@ public class PopPanel : Popup
 		PopupManager.OpenPopup(POPTYPE.ITEM);
 	}
 
+	// The CHARACTER popup's face buttons pass their face number.
+	public void SelectCharacter(int _face)
+	{
+		Singleton<PanelManager>.GetInstance.TwoBtnMessage.OnPanel(MSG.CHARACTER_SELECT);
+		Singleton<PanelManager>.GetInstance.TwoBtnMessage.YesEvent += () =>
+		{
+			StartCoroutine(DataBounder<UserDataBounder>.Instance.SelectUserCharacter(UserDataBounder.user, _face));
+			PopupManager.ClosePopup(POPTYPE.CHARACTER);
+			PopupManager.OpenPopup(POPTYPE.LEADERBOARD);
+		};
+	}
+
 	public void BtnStartClick()
 	{
 		Singleton<PanelManager>.GetInstance._GuildPanel.HidePanel();

@@ -17,6 +17,7 @@ public class UserDataBounder : DataBounder<UserDataBounder>
     void Start()
     {
         Logged = false;
+        StartCoroutine(GetCoinValue());
     }
 
     public IEnumerator Login(string _id, string _pw, bool _isFacebook)

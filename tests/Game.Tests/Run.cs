@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 
 /// <summary>Starts the Player and the game server stand-in as programs, as the README does.</summary>
 public static class Run
@@ -42,26 +44,41 @@ public static class Run
 		}
 	}
 
+	public static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
 	/// <summary>The game server stand-in on a free port, stopped when disposed.</summary>
 	public sealed class Server : IDisposable
 	{
 		readonly Process process;
 		public readonly string Url;
 
-		public Server()
+		public Server(string bitcoinPrice = "431.2567")
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = FreePort();
 			Url = "http://127.0.0.1:" + port;
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" " + port)
 			{
 				RedirectStandardOutput = true, UseShellExecute = false,
 			};
+			info.Environment["BITCOIN_PRICE"] = bitcoinPrice;
 			process = Process.Start(info);
 			process.StandardOutput.ReadLine();
-			process.BeginOutputReadLine();
+			System.Threading.Tasks.Task.Run(() => process.StandardOutput.ReadToEnd());
+		}
+
+		/// <summary>Posts a form to the server as the game does; the answer.</summary>
+		public string Post(string file, string form)
+		{
+			using (HttpClient client = new HttpClient())
+				return client.PostAsync(Url + "/bitGameMobile/puzzle/" + file,
+					new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
 		}
 
 		public void Dispose()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
+[Collection("engine")]
 public class StorageTests
 {
 	static StorageTests() { Environment.SetEnvironmentVariable("GAME_DATA", Run.NewData()); }

@@ -11,6 +11,7 @@ public class EventDelegate
 {
 	public MonoBehaviour target;
 	public string methodName;
+	public object[] parameters;
 
 	EventDelegate() { }
 
@@ -24,7 +25,7 @@ public class EventDelegate
 	{
 		if (!target) return;
 		MethodInfo m = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		object result = m.Invoke(target, null);
+		object result = m.Invoke(target, parameters);
 		if (result is IEnumerator) target.StartCoroutine((IEnumerator)result);
 	}
 

@@ -99,13 +99,13 @@ namespace UnityEngine
 			foreach (Coroutine c in running.ToList())
 			{
 				if (c.done || c.atEndOfFrame || c.frame >= Time.frameCount) continue;
-				if (c.until >= 0f && Time.time < c.until) continue;
+				if (c.until >= 0f && Time.time < c.until - Time.Epsilon) continue;
 				Step(c);
 			}
 			foreach (Invocation i in invokes.ToList())
 			{
 				if (!i.owner) { invokes.Remove(i); continue; }
-				if (Time.time < i.next) continue;
+				if (Time.time < i.next - Time.Epsilon) continue;
 				if (i.rate < 0f) invokes.Remove(i); else i.next += Mathf.Max(i.rate, 0.0001f);
 				EngineHost.Call(i.owner, i.method);
 			}

@@ -47,7 +47,7 @@ namespace UnityEngine
 				if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
 			Coroutines.Tick();
 			Coroutines.EndOfFrame();
-			foreach (KeyValuePair<Object, float> entry in destroyQueue.Where(e => e.Value <= Time.time).ToList())
+			foreach (KeyValuePair<Object, float> entry in destroyQueue.Where(e => e.Value <= Time.time + Time.Epsilon).ToList())
 			{
 				destroyQueue.Remove(entry);
 				if (entry.Key) DestroyNow(entry.Key);

@@ -110,7 +110,8 @@ namespace UnityEngine
 				if (!(c is MonoBehaviour) || c.destroyed) continue;
 				MethodInfo m = EngineHost.FindMethod(c.GetType(), methodName);
 				if (m == null) continue;
-				m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
+				try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value }); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			}
 		}
 

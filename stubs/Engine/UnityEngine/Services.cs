@@ -11,8 +11,12 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public const float Step30 = 1f / 30f;
-		public static float time { get; private set; }
+		// Waits end within this much of their time, so a second is always thirty frames.
+		internal const float Epsilon = 0.001f;
+
+		public const double FrameStep = 1.0 / 30.0;
+		static double clock;
+		public static float time { get { return (float)clock; } }
 		public static float deltaTime { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
@@ -20,8 +24,8 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			frameCount++;
-			deltaTime = Step30 * timeScale;
-			time += deltaTime;
+			deltaTime = (float)FrameStep * timeScale;
+			clock += FrameStep * timeScale;
 		}
 	}
 
