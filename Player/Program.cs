@@ -104,7 +104,29 @@ public static class Program
 			Console.WriteLine("== " + screen.Key);
 			Print(screen.Value.transform, "  ");
 		}
+		MatchMaker match = (MatchMaker)UnityEngine.Object.FindObjectOfType(typeof(MatchMaker));
+		if (match != null) PrintBoard(match);
 		Console.WriteLine("==");
+	}
+
+	// The board, top row first: a letter a coin kind (* bomb, + clock), cells numbered from 0.
+	static void PrintBoard(MatchMaker match)
+	{
+		char[,] grid = new char[match.width, match.height];
+		foreach (Coin coin in match.GetComponentsInChildren<Coin>())
+		{
+			int x = Mathf.RoundToInt(coin.transform.localPosition.x), y = Mathf.RoundToInt(coin.transform.localPosition.y);
+			if (x >= 0 && x < match.width && y >= 0 && y < match.height)
+				grid[x, y] = coin.Type == CoinType.BOMB ? '*' : coin.Type == CoinType.CLOCK ? '+' : coin.Type.ToString()[0];
+		}
+		Console.WriteLine("== board (x right, y up)");
+		for (int y = match.height - 1; y >= 0; y--)
+		{
+			Console.Write("  " + y + " ");
+			for (int x = 0; x < match.width; x++) Console.Write(grid[x, y] == '\0' ? '.' : grid[x, y]);
+			Console.WriteLine();
+		}
+		Console.WriteLine("    " + string.Concat(Enumerable.Range(0, match.width)));
 	}
 
 	static void Print(Transform t, string indent)

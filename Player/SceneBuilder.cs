@@ -90,11 +90,7 @@ public static class SceneBuilder
 		Button(main.transform, "InviteWithFacebook", main);
 		Button(main.transform, "OpenBitcoinLink", game);
 
-		// PLAY: the round's timer and boom bars.
-		game.bar_timer = Sprite(play.transform, "bar_timer", "bar_timer");
-		game.bar_boom = Sprite(play.transform, "bar_boom", "bar_boom");
-		game.TimerLabel = Label(play.transform, "TimerLabel", "");
-		game.lb_score = Label(play.transform, "lb_score", "");
+		BuildRound(game, play, panels.mainPanels[4], root.transform);
 
 		// The guild panel beside MAIN, the message panels on top.
 		panels._GuildPanel = New("GuildPanel", root.transform).AddComponent<GuildPanel>();
@@ -108,6 +104,81 @@ public static class SceneBuilder
 		FillPopups(popups, game);
 
 		EngineHost.EndScene();
+	}
+
+	// PLAY: the round's HUD and the board prefab; SCORE: the score and level-up views; the effects.
+	static void BuildRound(GameManger game, MainPanel play, MainPanel score, Transform root)
+	{
+		game.bar_timer = Sprite(play.transform, "bar_timer", "bar_timer");
+		game.bar_timer.width = 300;
+		game.TimerLabel = Label(play.transform, "TimerLabel", "");
+		game.boomBar = New("boomBar", play.transform).AddComponent<BoomBar>();
+		game.bar_boom = game.boomBar.ForeSprite = Sprite(game.boomBar.transform, "bar_boom", "bar_boom");
+		game.bar_boom.width = 300;
+		game.boomBar.moneyLabel = Label(game.boomBar.transform, "moneyLabel", "");
+		game.lb_score = Label(play.transform, "lb_score", "");
+		game.spriteStart = Banner(play.transform, "spriteStart");
+		game.spriteLastboom = Banner(play.transform, "spriteLastboom");
+		game.spriteTimeOver = Banner(play.transform, "spriteTimeOver");
+		game.spritePause = Banner(play.transform, "spritePause");
+		game.btnExit = Sprite(play.transform, "btnExit", "exit").gameObject;
+		game.itemBoomCurver = Sprite(play.transform, "itemBoomCurver", "item_curver");
+		game.btnItemBoom = Button(play.transform, "BtnBoomClick", game).GetComponent<UISprite>();
+		Button(play.transform, "GamePause", game);
+		game.SoundStart = new AudioClip { name = "SoundStart" };
+
+		MatchMaker board = Prefab("PlayOBJ").AddComponent<MatchMaker>();
+		board.gameObject.AddComponent<AudioSource>();
+		board.coinPrefabs = System.Enum.GetValues(typeof(CoinType)).Cast<CoinType>().Select(type =>
+		{
+			GameObject coin = Prefab(type.ToString());
+			coin.AddComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("Coin/" + type + "_0", typeof(Sprite));
+			coin.AddComponent<Coin>().Type = type;
+			return coin;
+		}).ToArray();
+		board._pangSound = new AudioClip { name = "pang" };
+		board._boomSound = new AudioClip { name = "boom" };
+		board._nearTimeSound = new AudioClip { name = "nearTime" };
+		board._lastPangSound = new AudioClip { name = "lastPang" };
+		board._timerOverSound = new AudioClip { name = "timerOver" };
+		game.PlayOBJ = board.gameObject;
+
+		EffectSpawner effects = New("EffectSpawner", root).AddComponent<EffectSpawner>();
+		effects.effects = new[] { new EffectData { type = EffectList.POP, go = Effect("fx_pop"), length = 8 },
+			new EffectData { type = EffectList.BOOM, go = Effect("fx_boom"), length = 2 } };
+
+		score._ScorePanel = New("ScorePanel", score.transform);
+		score._uiScoreLevel = Label(score._ScorePanel.transform, "_uiScoreLevel", "");
+		score._uiScoreGold = Label(score._ScorePanel.transform, "_uiScoreGold", "");
+		score._uiScoreTotal = Label(score._ScorePanel.transform, "_uiScoreTotal", "");
+		score._uiScoreConfirmBtn = New("_uiScoreConfirmBtn", score._ScorePanel.transform).AddComponent<UIButton>();
+		score._LevelUpPanel = New("LevelUpPanel", score.transform).AddComponent<LevelUpPanel>();
+		score._LevelUpPanel.Level = Label(score._LevelUpPanel.transform, "Level", "");
+		score._LevelUpPanel.Jewel = Sprite(score._LevelUpPanel.transform, "Jewel", "jewel");
+		Button(score._LevelUpPanel.transform, "BtnLevelupCheck", score);
+		Button(score._LevelUpPanel.transform, "GoMAIN", score);
+		score._LevelUpPanel.gameObject.SetActive(false);
+		score.fXlevelUp = Effect("fx_levelup");
+		score.fXlevelUp.AddComponent<DestroyParticle>().destoryTime = 1.5f;
+	}
+
+	static GameObject Banner(Transform parent, string name)
+	{
+		GameObject banner = Sprite(parent, name, name).gameObject;
+		banner.SetActive(false);
+		return banner;
+	}
+
+	static GameObject Prefab(string name)
+	{
+		return EngineHost.MarkPrefab(New(name, null));
+	}
+
+	static GameObject Effect(string name)
+	{
+		GameObject effect = Prefab(name);
+		effect.AddComponent<ParticleSystem>();
+		return effect;
 	}
 
 	static PopPanel PopupOf(Transform popups, POPTYPE type)

@@ -87,13 +87,16 @@ public enum MONEYTYPE
 	CASH
 }
 
+// The plain kinds first, then the items, which never line up.
 public enum CoinType
 {
 	RED,
 	BLUE,
 	GREEN,
 	YELLOW,
-	PURPLE
+	PURPLE,
+	BOMB,
+	CLOCK
 }
 
 public enum EffectList

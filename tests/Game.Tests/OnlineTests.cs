@@ -4,15 +4,15 @@ using Xunit;
 /// <summary>The online jobs, through the Player against the game server stand-in.</summary>
 public class OnlineTests
 {
-	const string Signup = "click BtnSignUpClick;type signup_id {0};type signup_pw secret1;type signup_pw_confirm secret1;click BtnSignUp;";
-	const string Login = "type _uiSPIDs {0};type _uiSPPWs {1};click BtnLoginClick;";
+	internal const string Signup = "click BtnSignUpClick;type signup_id {0};type signup_pw secret1;type signup_pw_confirm secret1;click BtnSignUp;";
+	internal const string Login = "type _uiSPIDs {0};type _uiSPPWs {1};click BtnLoginClick;";
 
-	static string SignUp(Run.Server server, string id, string more = "look")
+	internal static string SignUp(Run.Server server, string id, string more = "look")
 	{
 		return Run.Player(Run.NewData(), string.Format(Signup, id) + more, server);
 	}
 
-	static string Section(string look, string header)
+	internal static string Section(string look, string header)
 	{
 		int at = look.IndexOf("== " + header);
 		return at < 0 ? string.Empty : look.Substring(at, look.IndexOf("\n==", at + 3) - at);
@@ -98,10 +98,10 @@ public class OnlineTests
 		}
 	}
 
-	static void Update(Run.Server server, int seq, int week, int tickets, int actionTime = 0)
+	internal static void Update(Run.Server server, int seq, int week, int tickets, int actionTime = 0, int gold = 5000, int jewel = 3, int level = 1, int exp = 0)
 	{
 		server.Post("game_pang_addface2.asp", "userseq=" + seq + "&faceid=1");
-		server.Post("game_pang_userupdate_logger2.asp", "userseq=" + seq + "&gold=5000&jewel=3&level=1&exp=0&bscore=" + week
+		server.Post("game_pang_userupdate_logger2.asp", "userseq=" + seq + "&gold=" + gold + "&jewel=" + jewel + "&level=" + level + "&exp=" + exp + "&bscore=" + week
 			+ "&wscore=" + week + "&action=" + tickets + "&actiontime=" + actionTime);
 	}
 

@@ -53,6 +53,42 @@ public static class Run
 		return port;
 	}
 
+	/// <summary>A Player kept running, for scripts that read the screen before they act.</summary>
+	public sealed class Session : IDisposable
+	{
+		readonly Process process;
+
+		public Session(Server server, string data = null)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\"")
+			{
+				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+			};
+			info.Environment["GAME_DATA"] = data ?? NewData();
+			info.Environment["GAME_SERVER"] = server.Url;
+			process = Process.Start(info);
+			process.ErrorDataReceived += (s, e) => { };
+			process.BeginErrorReadLine();
+		}
+
+		/// <summary>Runs the commands; returns what the last one, a look, printed.</summary>
+		public string Do(string script)
+		{
+			foreach (string command in script.Split(';')) process.StandardInput.WriteLine(command);
+			StringBuilder screen = new StringBuilder();
+			for (string line = process.StandardOutput.ReadLine(); line != null && line != "=="; line = process.StandardOutput.ReadLine())
+				screen.Append(line).Append('\n');
+			return screen.ToString();
+		}
+
+		public void Dispose()
+		{
+			process.StandardInput.WriteLine("quit");
+			process.WaitForExit(20000);
+			process.Dispose();
+		}
+	}
+
 	/// <summary>The game server stand-in on a free port, stopped when disposed.</summary>
 	public sealed class Server : IDisposable
 	{

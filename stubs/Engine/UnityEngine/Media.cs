@@ -46,11 +46,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Sprite : Object
-	{
-		/// <summary>A blank placeholder sprite: the game's art is absent.</summary>
-		public static Sprite Placeholder(string name) { return new Sprite { name = name }; }
-	}
+	public class Sprite : Object { }
 
 	public class SpriteRenderer : Component
 	{

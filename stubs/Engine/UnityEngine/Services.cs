@@ -119,12 +119,13 @@ namespace UnityEngine
 	{
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-		// Text files load as TextAsset; a missing asset (the art and sound are absent) gives null.
+		// Text files load as TextAsset; the art is absent, so a sprite is a blank placeholder, and
+		// any other missing asset (sound) gives null.
 		public static Object Load(string path, Type type)
 		{
+			if (type == typeof(Sprite)) return new Sprite { name = path };
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
-			if (!Directory.Exists(dir)) return null;
-			string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
+			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 			if (file == null || !type.IsAssignableFrom(typeof(TextAsset))) return null;
 			return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
 		}
