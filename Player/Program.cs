@@ -88,7 +88,7 @@ public static class Program
 			list.Add(new KeyValuePair<string, GameObject>("guide", GameManger.GetInstance.panelGuide.gameObject));
 		list.Add(new KeyValuePair<string, GameObject>("panel " + PanelManager.nowPanel, panels.mainPanels[panels.panelIndex].gameObject));
 		if (panels._GuildPanel.gameObject.activeInHierarchy)
-			list.Add(new KeyValuePair<string, GameObject>("guild", panels._GuildPanel.gameObject));
+			list.Add(new KeyValuePair<string, GameObject>("guild at " + panels._GuildPanel.transform.localPosition, panels._GuildPanel.gameObject));
 		return list;
 	}
 
@@ -139,7 +139,7 @@ public static class Program
 			UILabel label = go.GetComponent<UILabel>();
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (input != null) Console.WriteLine(indent + "input " + go.name + ": " + input.value);
-			else if (go.GetComponent<UIButton>() != null) Console.WriteLine(indent + "button " + go.name + (sprite != null && sprite.spriteName != "button" ? " (" + sprite.spriteName + ")" : ""));
+			else if (go.GetComponent<UIButton>() != null) Console.WriteLine(indent + "button " + go.name + (sprite != null && sprite.spriteName != "button" ? " (" + sprite.spriteName + ")" : "") + (child.localScale.x < 0 ? " mirrored" : ""));
 			else if (label != null && label.enabled) Console.WriteLine(indent + go.name + ": " + label.text.Replace("\n", "\\n"));
 			else if (sprite != null && sprite.enabled)
 				Console.WriteLine(indent + "sprite " + go.name + " (" + sprite.spriteName + (sprite.fillAmount < 1f ? string.Format(", fill {0:0.00}", sprite.fillAmount) : "") + ")");

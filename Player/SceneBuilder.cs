@@ -94,6 +94,13 @@ public static class SceneBuilder
 
 		// The guild panel beside MAIN, the message panels on top.
 		panels._GuildPanel = New("GuildPanel", root.transform).AddComponent<GuildPanel>();
+		TweenPosition slide = panels._GuildPanel.gameObject.AddComponent<TweenPosition>();
+		slide.from = new Vector3(-5230, 117, 0);
+		slide.to = new Vector3(-4830, 117, 0);
+		slide.duration = 0.3f;
+		slide.enabled = false;
+		GuildSelectPanel select = panels._GuildPanel.gameObject.AddComponent<GuildSelectPanel>();
+		select.SlideBtn = Button(panels._GuildPanel.transform, "OnClickSlide", select).transform;
 		panels.OneBtnMessage = MessagePanel<OneButtonMessagePanel>(root.transform, "OneBtnMessage", "Ok");
 		panels.TwoBtnMessage = MessagePanel<TwoButtonMessagePanel>(root.transform, "TwoBtnMessage", "Yes", "No");
 		panels.TwoBtnImgMessage = MessagePanel<TwoButtonImageMessagePanel>(root.transform, "TwoBtnImgMessage", "Yes", "No");
@@ -101,7 +108,7 @@ public static class SceneBuilder
 		panels.TwoBtnMessage.Label = panels.TwoBtnMessage.GetComponentsInChildren<UILabel>(true)[0];
 		panels.TwoBtnImgMessage.Label = panels.TwoBtnImgMessage.GetComponentsInChildren<UILabel>(true)[0];
 
-		FillPopups(popups, game);
+		FillPopups(popups, game, panels._GuildPanel);
 
 		EngineHost.EndScene();
 	}
@@ -186,7 +193,7 @@ public static class SceneBuilder
 		return popups.Find(type.ToString()).GetComponent<PopPanel>();
 	}
 
-	static void FillPopups(Transform popups, GameManger game)
+	static void FillPopups(Transform popups, GameManger game, GuildPanel guild)
 	{
 		PopPanel quit = PopupOf(popups, POPTYPE.QUIT);
 		Label(quit.transform, "question", "Do you want to quit?");
@@ -213,6 +220,19 @@ public static class SceneBuilder
 		board.leaderBoardPanel = BoardRow(null, "LeaderBoardPanel");
 		EngineHost.MarkPrefab(board.leaderBoardPanel.gameObject);
 		board.myLeaderBoard = BoardRow(board.transform, "myLeaderBoard");
+		guild.grid = New("grid", guild.transform).AddComponent<UIGrid>();
+		guild.memberRow = board.leaderBoardPanel;
+		guild.myRow = BoardRow(guild.transform, "myRow");
+		guild.guildRow = EngineHost.MarkPrefab(New("LeaderGuildPanel", null)).AddComponent<LeaderGuildPanel>();
+		guild.guildRow._uiRank = Label(guild.guildRow.transform, "_uiRank", "");
+		guild.guildRow._uiTopRanks = Enumerable.Range(1, 3).Select(i => Sprite(guild.guildRow.transform, "_uiTopRanks", "badge_" + i)).ToArray();
+		guild.guildRow._uiScore = Label(guild.guildRow.transform, "_uiScore", "");
+		guild.guildRow._uiFace = Sprite(guild.guildRow.transform, "_uiFace", "");
+		guild.guildRow._uiBack = Sprite(guild.guildRow.transform, "_uiBack", "row_back");
+		GameObject emblems = New("emblems", guild.guildRow.transform);
+		guild.guildRow._uiFaceSamples = Enumerable.Range(1, 3).Select(i => Sprite(emblems.transform, "emblem", "emblem_" + i)).ToArray();
+		emblems.SetActive(false);
+		guild.guildRow.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(guild, "GuildSelect"));
 		Button(board.transform, "BtnGoClick", board);
 
 		PopPanel character = PopupOf(popups, POPTYPE.CHARACTER);

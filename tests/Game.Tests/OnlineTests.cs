@@ -15,7 +15,8 @@ public class OnlineTests
 	internal static string Section(string look, string header)
 	{
 		int at = look.IndexOf("== " + header);
-		return at < 0 ? string.Empty : look.Substring(at, look.IndexOf("\n==", at + 3) - at);
+		int end = at < 0 ? -1 : look.IndexOf("\n==", at + 3);
+		return at < 0 ? string.Empty : end < 0 ? look.Substring(at) : look.Substring(at, end - at);
 	}
 
 	[Fact]

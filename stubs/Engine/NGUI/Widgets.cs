@@ -42,11 +42,15 @@ public class UIInput : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
+	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	void OnClick()
 	{
-		if (enabled) EventDelegate.Execute(onClick);
+		if (!enabled) return;
+		current = this;
+		EventDelegate.Execute(onClick);
+		current = null;
 	}
 }
 
