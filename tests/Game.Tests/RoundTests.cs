@@ -82,7 +82,7 @@ public class RoundTests
 			Assert.Equal(59, Number(look, "TimerLabel"));
 			Assert.Single(Board(look).Values, c => c == '*');
 
-			string after = player.Do(Swap(look, true) + ";wait 2;look");
+			string after = player.Do(Swap(look, true) + ";wait 4;look");
 			Assert.True(Number(after, "lb_score") >= 30);
 			Assert.Matches(@"bar_boom \(bar_boom, fill 0\.[1-9]", after);
 			Assert.True(Number(after, "TimerLabel") < 59);
@@ -150,9 +150,9 @@ public class RoundTests
 		using (Run.Session player = Ready(server, 5000, 3, 4, 1400))
 		{
 			string board = player.Do("click BtnGoClick;click BtnStartClick;wait 2;look");
-			string played = player.Do(Swap(board, true) + ";wait 2;look");
-			int score = Number(played, "lb_score");
-			string result = player.Do("wait 62;click No;wait 8;look");
+			int score = Number(player.Do(Swap(board, true) + ";wait 62;look"), "lb_score");
+			Assert.True(score >= 30);
+			string result = player.Do("click No;wait 8;look");
 			Assert.Contains("== panel SCORE", result);
 			int gold = Number(result, "_uiScoreGold");
 			Assert.True(gold >= 3);
