@@ -29,6 +29,18 @@ public static class SceneBuilder
 		foreach (POPTYPE type in new[] { POPTYPE.QUIT, POPTYPE.ONEBUTTON_MESSAGE, POPTYPE.SIGNUP, POPTYPE.LEADERBOARD,
 			POPTYPE.CHARACTER, POPTYPE.OPTION, POPTYPE.NOTENOUGH, POPTYPE.ITEM, POPTYPE.MESSAGE })
 			Popup<PopPanel>(popups, type);
+		New("ItemData", root.transform).AddComponent<ItemData>();
+		ItemPanel itemRow = EngineHost.MarkPrefab(New("ItemPanel", null)).AddComponent<ItemPanel>();
+		itemRow.Price = Label(itemRow.transform, "Price", "");
+		itemRow.Count = Label(itemRow.transform, "Count", "");
+		itemRow.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(itemRow, "Buy"));
+		foreach (ShopType shop in new[] { ShopType.COIN, ShopType.JEWEL, ShopType.HEART })
+		{
+			ShopPanel panel = Popup<ShopPanel>(popups, (POPTYPE)System.Enum.Parse(typeof(POPTYPE), shop + "SHOP"));
+			panel.Type = shop;
+			panel.grid = New("grid", New("scroll", panel.transform).AddComponent<UIScrollView>().transform).AddComponent<UIGrid>();
+			panel.itemRow = itemRow;
+		}
 		PanelManager panels = New("PanelManager", root.transform).AddComponent<PanelManager>();
 		GameManger game = New("GameManger", root.transform).AddComponent<GameManger>();
 

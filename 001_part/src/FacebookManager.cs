@@ -25,7 +25,9 @@ public class FacebookManager : Singleton<FacebookManager>
 	{
 	}
 
+	// Facebook payments: the catalogue item's code.
 	public void BuyItem(int _code)
 	{
+		Singleton<PurchaseManager>.GetInstance.Buy("Facebook", _code.ToString(), ItemData.GetItemInfo(ShopType.JEWEL).Find(x => x.Code == _code));
 	}
 }
