@@ -122,6 +122,14 @@ public static class SceneBuilder
 
 		FillPopups(popups, game, panels._GuildPanel);
 
+		New("WebPager", root.transform).AddComponent<WebPager>().pageMaterial = new Material { name = "page" };
+		root.AddComponent<UIFounder>();
+		// The art is absent: each sprite gets a blank atlas, by the part of the interface it is in.
+		foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(true)) sprite.atlas = Atlas("Game");
+		foreach (UISprite sprite in game.panelGuide.GetComponentsInChildren<UISprite>(true)) sprite.atlas = Atlas("GuideIOS");
+		foreach (UISprite sprite in panels._GuildPanel.GetComponentsInChildren<UISprite>(true)) sprite.atlas = Atlas("GuildUIIOS");
+		foreach (UISprite sprite in platforms.shares) sprite.atlas = Atlas("FacebookSide");
+
 		EngineHost.EndScene();
 	}
 
@@ -179,6 +187,11 @@ public static class SceneBuilder
 		score._LevelUpPanel.gameObject.SetActive(false);
 		score.fXlevelUp = Effect("fx_levelup");
 		score.fXlevelUp.AddComponent<DestroyParticle>().destoryTime = 1.5f;
+	}
+
+	static UIAtlas Atlas(string name)
+	{
+		return EngineHost.MarkPrefab(New(name, null)).AddComponent<UIAtlas>();
 	}
 
 	static GameObject Banner(Transform parent, string name)

@@ -1,9 +1,12 @@
 using UnityEngine;
 
-// Placeholder until its own issue: the screenshot post on Twitter.
+/// <summary>
+/// Screenshot posts to Twitter, through SocialHelper.
+/// </summary>
 public class TwitController : Singleton<TwitController>
 {
 	public void PostScreehShot()
 	{
+		StartCoroutine(SocialHelper.GetInstance.PostImage(SocialType.Twitter));
 	}
 }

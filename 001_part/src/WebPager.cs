@@ -61,8 +61,8 @@ public class WebPager : MonoBehaviour
 	{
 		if(!isLoading && Time.time > nextUpdate)
 		{
-			LoadPageToMaterial();
 			loading = true;
+			LoadPageToMaterial();
 			nextUpdate = Time.time + 15.0f;
 		}
 	}

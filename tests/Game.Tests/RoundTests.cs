@@ -7,16 +7,16 @@ using Xunit;
 public class RoundTests
 {
 	// A user with a face, logged in on MAIN with the leaderboard open.
-	static Run.Session Ready(Run.Server server, int gold = 5000, int jewel = 3, int level = 1, int exp = 0)
+	internal static Run.Session Ready(Run.Server server, int gold = 5000, int jewel = 3, int level = 1, int exp = 0, string platform = "ANDROID")
 	{
 		OnlineTests.SignUp(server, "round1", "");
 		OnlineTests.Update(server, 1, 0, 5, 0, gold, jewel, level, exp);
-		Run.Session player = new Run.Session(server);
+		Run.Session player = new Run.Session(server, null, platform);
 		player.Do(string.Format(OnlineTests.Login, "round1", "secret1") + "look");
 		return player;
 	}
 
-	static int Number(string look, string label)
+	internal static int Number(string look, string label)
 	{
 		Match m = Regex.Match(look, label + ": ([0-9,]*)");
 		return m.Groups[1].Value == string.Empty ? 0 : int.Parse(m.Groups[1].Value.Replace(",", ""));
@@ -38,7 +38,7 @@ public class RoundTests
 	}
 
 	// The drag of a swap between plain coins that makes a line, or that makes none.
-	static string Swap(string look, bool makesLine)
+	internal static string Swap(string look, bool makesLine)
 	{
 		Dictionary<(int, int), char> cells = Board(look);
 		foreach ((int, int) a in cells.Keys)

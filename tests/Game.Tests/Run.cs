@@ -17,13 +17,13 @@ public static class Run
 	}
 
 	/// <summary>Feeds the script to the Player; its standard output and exit code.</summary>
-	public static string Player(string data, string script, Server server = null, string platform = "ANDROID")
+	public static string Player(string data, string script, Server server = null, string platform = "ANDROID", StringBuilder log = null)
 	{
 		int code;
-		return Player(data, script, out code, server, platform);
+		return Player(data, script, out code, server, platform, log);
 	}
 
-	public static string Player(string data, string script, out int exitCode, Server server = null, string platform = "ANDROID")
+	public static string Player(string data, string script, out int exitCode, Server server = null, string platform = "ANDROID", StringBuilder log = null)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --platform " + platform)
 		{
@@ -33,12 +33,13 @@ public static class Run
 		info.Environment["GAME_SERVER"] = server == null ? "http://127.0.0.1:9" : server.Url;
 		using (Process p = Process.Start(info))
 		{
-			p.ErrorDataReceived += (s, e) => { };
+			p.ErrorDataReceived += (s, e) => { if (log != null && e.Data != null) lock (log) log.AppendLine(e.Data); };
 			p.BeginErrorReadLine();
 			p.StandardInput.Write(script.Replace(";", "\n") + "\n");
 			p.StandardInput.Close();
 			string output = p.StandardOutput.ReadToEnd();
 			if (!p.WaitForExit(120000)) p.Kill();
+			p.WaitForExit();
 			exitCode = p.ExitCode;
 			return output;
 		}
@@ -58,9 +59,9 @@ public static class Run
 	{
 		readonly Process process;
 
-		public Session(Server server, string data = null)
+		public Session(Server server, string data = null, string platform = "ANDROID")
 		{
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\"")
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --platform " + platform)
 			{
 				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
 			};
@@ -94,6 +95,8 @@ public static class Run
 	{
 		readonly Process process;
 		public readonly string Url;
+		/// <summary>What the server printed: a line a request.</summary>
+		public readonly StringBuilder Log = new StringBuilder();
 
 		public Server(string bitcoinPrice = "431.2567")
 		{
@@ -106,7 +109,10 @@ public static class Run
 			info.Environment["BITCOIN_PRICE"] = bitcoinPrice;
 			process = Process.Start(info);
 			process.StandardOutput.ReadLine();
-			System.Threading.Tasks.Task.Run(() => process.StandardOutput.ReadToEnd());
+			System.Threading.Tasks.Task.Run(() =>
+			{
+				for (string line; (line = process.StandardOutput.ReadLine()) != null;) lock (Log) Log.AppendLine(line);
+			});
 		}
 
 		/// <summary>Posts a form to the server as the game does; the answer.</summary>

@@ -64,8 +64,8 @@ public class ShopTests
 		{
 			string look = Login(server, "shop4", 5000, 3, 0, "click BtnGoClick;click BtnShop;look;click ITEM_000;click Yes;click Ok;click btnClose_Click;click BtnGoClick;look");
 			string[] looks = look.Split("\n==\n");
-			Assert.StartsWith("== popup HEARTSHOP", looks[0]);
-			Assert.StartsWith("== popup ITEM", looks[1]);
+			Assert.StartsWith("== popup HEARTSHOP", looks[0].Substring(looks[0].IndexOf("== ")));
+			Assert.StartsWith("== popup ITEM", looks[1].Substring(looks[1].IndexOf("== ")));
 			Assert.Contains("_uiGold: 4500", looks[1]);
 		}
 	}

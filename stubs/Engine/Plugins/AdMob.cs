@@ -36,7 +36,7 @@ public class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 public class GoogleMobileAdBanner
 {
-	public bool IsVisible { get; private set; }
+	public bool IsVisible { get; internal set; }
 
 	public void Show() { Set(true); }
 	public void Hide() { Set(false); }
@@ -44,7 +44,7 @@ public class GoogleMobileAdBanner
 
 	void Set(bool visible)
 	{
-		if (IsVisible != visible) Debug.Log(visible ? "AdMob: banner shown" : "AdMob: banner hidden");
+		if (IsVisible != visible) System.Console.WriteLine(visible ? "AdMob: banner shown" : "AdMob: banner hidden");
 		IsVisible = visible;
 	}
 }
@@ -72,19 +72,20 @@ public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 
 	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
-		Debug.Log("AdMob: banner created");
-		banner = new GoogleMobileAdBanner();
+		// A new banner shows at once.
+		System.Console.WriteLine("AdMob: banner created");
+		banner = new GoogleMobileAdBanner { IsVisible = true };
 		return banner;
 	}
 
 	public void RecordInAppResolution(GADInAppResolution resolution)
 	{
 		lastResolution = resolution;
-		Debug.Log("AdMob: in-app resolution " + resolution);
+		System.Console.WriteLine("AdMob: in-app resolution " + resolution);
 	}
 }
 
 public static class AN_PoupsProxy
 {
-	public static void showMessage(string title, string message) { Debug.Log(title + ": " + message); }
+	public static void showMessage(string title, string message) { System.Console.WriteLine("Popup " + title + ": " + message); }
 }

@@ -135,6 +135,11 @@ namespace UnityEngine
 		internal static void DestroyNow(Object obj)
 		{
 			GameObject go = obj as GameObject;
+			if (!(obj is GameObject) && !(obj is Component))
+			{
+				obj.destroyed = true;
+				return;
+			}
 			if (go == null)
 			{
 				Component c = (Component)obj;
