@@ -9,7 +9,6 @@ public class PangUser
 {
 	private string userID;
 	private string userName;
-	private string email;
 
 	private int gold;
 	private int jewel;
@@ -41,7 +40,6 @@ public class PangUser
 		userID = _id;
 		userName = _name;
 		BitcoinAddress = _bitcoinAddress;
-		email = _email;
 		GuildSeq = _guildSeq;
 	}
 

@@ -63,14 +63,24 @@ public class BoardRuleTests
 		return cells;
 	}
 
-	static void Touch(int x1, int y1, int x2, int y2)
+	// Runs frames until the coins have been at rest for 20 frames: pops, falls and new lines chain.
+	static void Settle(MatchMaker match)
+	{
+		for (int i = 0, calm = 0; i < 1800 && calm < 20; i++)
+		{
+			EngineHost.Frame();
+			calm = match.GetComponentsInChildren<Coin>().All(c => !c.isMovingGem) ? calm + 1 : 0;
+		}
+	}
+
+	static void Touch(MatchMaker match, int x1, int y1, int x2, int y2)
 	{
 		Input.SetMouse(new Vector3(x1, y1, 0), true);
 		EngineHost.Frame();
 		Input.SetMouse(new Vector3(x2, y2, 0), true);
 		EngineHost.Frame();
 		Input.SetMouse(new Vector3(x2, y2, 0), false);
-		Frames(90);
+		Settle(match);
 	}
 
 	static void AssertFullAndAtRest(MatchMaker match)
@@ -90,13 +100,13 @@ public class BoardRuleTests
 		// Across: swapping (2,0) and (2,1) makes row 0 start with three PURPLE; (5,5) and (6,5) make nothing.
 		Dictionary<Vector2, Coin> cells = Pattern(match, 0, 0, 4, 1, 0, 4, 2, 1, 4);
 		Coin a = cells[new Vector2(5, 5)], b = cells[new Vector2(6, 5)];
-		Touch(5, 5, 6, 5);
+		Touch(match, 5, 5, 6, 5);
 		Assert.Equal(0, MatchMaker.score);
 		Assert.Same(a, Cells(match)[new Vector2(5, 5)]);
 		Assert.Same(b, Cells(match)[new Vector2(6, 5)]);
 
 		Coin[] across = { cells[new Vector2(0, 0)], cells[new Vector2(1, 0)], cells[new Vector2(2, 1)] };
-		Touch(2, 1, 2, 0);
+		Touch(match, 2, 1, 2, 0);
 		Assert.All(across, c => Assert.True(c == null));
 		Assert.True(MatchMaker.score >= 30 && MatchMaker.gold >= 3 && MatchMaker.pang >= 3);
 		AssertFullAndAtRest(match);
@@ -105,7 +115,7 @@ public class BoardRuleTests
 		int before = MatchMaker.score;
 		cells = Pattern(match, 4, 0, 0, 4, 1, 0, 5, 2, 0);
 		Coin[] down = { cells[new Vector2(4, 0)], cells[new Vector2(4, 1)], cells[new Vector2(5, 2)] };
-		Touch(5, 2, 4, 2);
+		Touch(match, 5, 2, 4, 2);
 		Assert.All(down, c => Assert.True(c == null));
 		Assert.True(MatchMaker.score >= before + 30);
 		AssertFullAndAtRest(match);
@@ -122,7 +132,7 @@ public class BoardRuleTests
 		Coin bomb = match.GetComponentsInChildren<Coin>().Single(c => c.Type == CoinType.BOMB);
 		Vector2 at = bomb.transform.localPosition;
 		List<Coin> area = Cells(match).Where(p => Mathf.Abs(p.Key.x - at.x) <= 1 && Mathf.Abs(p.Key.y - at.y) <= 1).Select(p => p.Value).ToList();
-		Touch((int)at.x, (int)at.y, (int)at.x, (int)at.y);
+		Touch(match, (int)at.x, (int)at.y, (int)at.x, (int)at.y);
 		Assert.All(area, c => Assert.True(c == null));
 		Assert.True(MatchMaker.score >= 10 * area.Count);
 		AssertFullAndAtRest(match);

@@ -37,6 +37,14 @@ public class RoundTests
 			&& cells.GetValueOrDefault((p.Key.Item1 + 2 * d.Item1, p.Key.Item2 + 2 * d.Item2)) == p.Value));
 	}
 
+	// The screen once the board has stopped changing: falls and new lines can chain for a while.
+	static string Settled(Run.Session player, string script)
+	{
+		string look = player.Do(script + ";wait 1;look");
+		for (string last = null; last == null || !Board(last).SequenceEqual(Board(look)); look = player.Do("wait 1;look")) last = look;
+		return look;
+	}
+
 	// The drag of a swap between plain coins that makes a line, or that makes none.
 	internal static string Swap(string look, bool makesLine)
 	{
@@ -72,17 +80,17 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void RoundPopsLinesUndoesOtherSwapsCountsDownAndSetsOffTheBomb()
+	public void RoundPopsLinesUndoesOtherSwapsCountsDownAndSetsOffTheItems()
 	{
 		using (Run.Server server = new Run.Server())
 		using (Run.Session player = Ready(server))
 		{
-			Assert.Contains("sprite spriteStart", player.Do("click BtnGoClick;click SelectItemBoom;click BtnStartClick;look"));
+			Assert.Contains("sprite spriteStart", player.Do("click BtnGoClick;click SelectItemBoom;click SelectItemClock;click BtnStartClick;look"));
 			string look = player.Do("wait 1.5;look");
 			Assert.Equal(59, Number(look, "TimerLabel"));
 			Assert.Single(Board(look).Values, c => c == '*');
 
-			string after = player.Do(Swap(look, true) + ";wait 4;look");
+			string after = Settled(player, Swap(look, true));
 			Assert.True(Number(after, "lb_score") >= 30);
 			Assert.Matches(@"bar_boom \(bar_boom, fill 0\.[1-9]", after);
 			Assert.True(Number(after, "TimerLabel") < 59);
@@ -92,9 +100,13 @@ public class RoundTests
 
 			(int, int) bomb = Board(undone).Single(p => p.Value == '*').Key;
 			int before = Number(undone, "lb_score");
-			string boom = player.Do("drag " + bomb.Item1 + " " + bomb.Item2 + " " + bomb.Item1 + " " + bomb.Item2 + ";wait 2;look");
+			string boom = Settled(player, "drag " + bomb.Item1 + " " + bomb.Item2 + " " + bomb.Item1 + " " + bomb.Item2);
 			Assert.DoesNotContain('*', Board(boom).Values);
 			Assert.True(Number(boom, "lb_score") >= before + 40);
+
+			(int, int) clock = Board(boom).Single(p => p.Value == '+').Key;
+			string later = player.Do("drag " + clock.Item1 + " " + clock.Item2 + " " + clock.Item1 + " " + clock.Item2 + ";wait 2;look");
+			Assert.InRange(Number(later, "TimerLabel"), Number(boom, "TimerLabel") + 2, Number(boom, "TimerLabel") + 3);
 		}
 	}
 
