@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
@@ -59,7 +58,6 @@ namespace UnityEngine
 			Coroutines.AddInvoke(this, methodName, time, repeatRate);
 		}
 
-		public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time, -1f); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -72,7 +70,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Quaternion rotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 
 		public Vector3 position
@@ -109,7 +106,6 @@ namespace UnityEngine
 		}
 
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Transform Find(string childName)
 		{

@@ -83,15 +83,10 @@ namespace UnityEngine
 			if (resumeWaiting) foreach (Coroutine parent in c.waiting) Step(parent);
 		}
 
-		internal static void Stop(MonoBehaviour owner, string methodName)
+		internal static void Stop(Behaviour owner, string methodName)
 		{
 			foreach (Coroutine c in running.Where(c => c.owner == (object)owner && (methodName == null || c.methodName == methodName)).ToList())
 				End(c, false);
-		}
-
-		internal static void Stop(Behaviour owner, string methodName)
-		{
-			if (owner is MonoBehaviour) Stop((MonoBehaviour)owner, methodName);
 		}
 
 		internal static void Tick()
@@ -106,7 +101,7 @@ namespace UnityEngine
 			{
 				if (!i.owner) { invokes.Remove(i); continue; }
 				if (Time.time < i.next - Time.Epsilon) continue;
-				if (i.rate < 0f) invokes.Remove(i); else i.next += Mathf.Max(i.rate, 0.0001f);
+				i.next += Mathf.Max(i.rate, 0.0001f);
 				EngineHost.Call(i.owner, i.method);
 			}
 		}

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
-		public string tag { get; set; }
 
 		public bool activeInHierarchy
 		{
@@ -81,8 +80,6 @@ namespace UnityEngine
 				if (c is T && !c.destroyed) list.Add((T)(object)c);
 			return list.ToArray();
 		}
-
-		public T GetComponentInChildren<T>() { T[] all = GetComponentsInChildren<T>(false); return all.Length > 0 ? all[0] : default(T); }
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 

@@ -9,12 +9,11 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
 
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public class ParticleSystem : Component

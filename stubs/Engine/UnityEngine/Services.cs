@@ -32,7 +32,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
 	}
@@ -155,7 +154,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Space, Escape, Return }
+	public enum KeyCode { None, Space, Escape }
 
 	public static class Input
 	{
@@ -191,7 +190,5 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static bool fullScreen;
-		public static int width = 720;
-		public static int height = 1280;
 	}
 }
