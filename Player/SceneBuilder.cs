@@ -30,7 +30,7 @@ public static class SceneBuilder
 			POPTYPE.CHARACTER, POPTYPE.OPTION, POPTYPE.NOTENOUGH, POPTYPE.ITEM, POPTYPE.MESSAGE })
 			Popup<PopPanel>(popups, type);
 		New("ItemData", root.transform).AddComponent<ItemData>();
-		ItemPanel itemRow = EngineHost.MarkPrefab(New("ItemPanel", null)).AddComponent<ItemPanel>();
+		ItemPanel itemRow = Prefab("ItemPanel").AddComponent<ItemPanel>();
 		itemRow.Price = Label(itemRow.transform, "Price", "");
 		itemRow.Count = Label(itemRow.transform, "Count", "");
 		itemRow.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(itemRow, "Buy"));
@@ -125,10 +125,11 @@ public static class SceneBuilder
 		New("WebPager", root.transform).AddComponent<WebPager>().pageMaterial = new Material { name = "page" };
 		root.AddComponent<UIFounder>();
 		// The art is absent: each sprite gets a blank atlas, by the part of the interface it is in.
-		foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(true)) sprite.atlas = Atlas("Game");
-		foreach (UISprite sprite in game.panelGuide.GetComponentsInChildren<UISprite>(true)) sprite.atlas = Atlas("GuideIOS");
-		foreach (UISprite sprite in panels._GuildPanel.GetComponentsInChildren<UISprite>(true)) sprite.atlas = Atlas("GuildUIIOS");
-		foreach (UISprite sprite in platforms.shares) sprite.atlas = Atlas("FacebookSide");
+		UIAtlas gameAtlas = Atlas("Game"), guideAtlas = Atlas("GuideIOS"), guildAtlas = Atlas("GuildUIIOS"), shareAtlas = Atlas("FacebookSide");
+		foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(true)) sprite.atlas = gameAtlas;
+		foreach (UISprite sprite in game.panelGuide.GetComponentsInChildren<UISprite>(true)) sprite.atlas = guideAtlas;
+		foreach (UISprite sprite in panels._GuildPanel.GetComponentsInChildren<UISprite>(true)) sprite.atlas = guildAtlas;
+		foreach (UISprite sprite in platforms.shares) sprite.atlas = shareAtlas;
 
 		EngineHost.EndScene();
 	}
@@ -191,7 +192,7 @@ public static class SceneBuilder
 
 	static UIAtlas Atlas(string name)
 	{
-		return EngineHost.MarkPrefab(New(name, null)).AddComponent<UIAtlas>();
+		return Prefab(name).AddComponent<UIAtlas>();
 	}
 
 	static GameObject Banner(Transform parent, string name)
@@ -248,7 +249,7 @@ public static class SceneBuilder
 		guild.grid = New("grid", guild.transform).AddComponent<UIGrid>();
 		guild.memberRow = board.leaderBoardPanel;
 		guild.myRow = BoardRow(guild.transform, "myRow");
-		guild.guildRow = EngineHost.MarkPrefab(New("LeaderGuildPanel", null)).AddComponent<LeaderGuildPanel>();
+		guild.guildRow = Prefab("LeaderGuildPanel").AddComponent<LeaderGuildPanel>();
 		guild.guildRow._uiRank = Label(guild.guildRow.transform, "_uiRank", "");
 		guild.guildRow._uiTopRanks = Enumerable.Range(1, 3).Select(i => Sprite(guild.guildRow.transform, "_uiTopRanks", "badge_" + i)).ToArray();
 		guild.guildRow._uiScore = Label(guild.guildRow.transform, "_uiScore", "");

@@ -32,10 +32,8 @@ public class GuildTests
 	{
 		using (Run.Server server = new Run.Server())
 		{
-			OnlineTests.SignUp(server, "guild2", "");
-			OnlineTests.SignUp(server, "loner2", "");
-			OnlineTests.Update(server, 1, 0, 5);
-			OnlineTests.Update(server, 2, 0, 5);
+			OnlineTests.Prepare(server, "guild2");
+			OnlineTests.Prepare(server, "loner2");
 			server.Post("game_pang_joinguild2.asp", "userseq=1&guildidx=3");
 			using (Run.Session player = new Run.Session(server))
 			{

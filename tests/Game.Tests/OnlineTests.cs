@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>The online jobs, through the Player against the game server stand-in.</summary>
@@ -10,6 +11,14 @@ public class OnlineTests
 	internal static string SignUp(Run.Server server, string id, string more = "look")
 	{
 		return Run.Player(Run.NewData(), string.Format(Signup, id) + more, server);
+	}
+
+	// A new user with a face and the given money, tickets and level, as the server keeps them.
+	internal static void Prepare(Run.Server server, string id, int gold = 5000, int jewel = 3, int tickets = 5, int level = 1, int exp = 0)
+	{
+		SignUp(server, id, "");
+		string seq = Regex.Match(server.Post("game_pang_login_insert2.asp", "userid=" + id + "&userpw=secret1"), "SEQ=\"([0-9]+)").Groups[1].Value;
+		Update(server, int.Parse(seq), 0, tickets, 0, gold, jewel, level, exp);
 	}
 
 	internal static string Section(string look, string header)

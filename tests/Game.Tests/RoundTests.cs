@@ -9,8 +9,7 @@ public class RoundTests
 	// A user with a face, logged in on MAIN with the leaderboard open.
 	internal static Run.Session Ready(Run.Server server, int gold = 5000, int jewel = 3, int level = 1, int exp = 0, string platform = "ANDROID")
 	{
-		OnlineTests.SignUp(server, "round1", "");
-		OnlineTests.Update(server, 1, 0, 5, 0, gold, jewel, level, exp);
+		OnlineTests.Prepare(server, "round1", gold, jewel, 5, level, exp);
 		Run.Session player = new Run.Session(server, null, platform);
 		player.Do(string.Format(OnlineTests.Login, "round1", "secret1") + "look");
 		return player;

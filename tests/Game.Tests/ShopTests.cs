@@ -4,11 +4,10 @@ using Xunit;
 /// <summary>The shops and purchases, through the Player and the server stand-in.</summary>
 public class ShopTests
 {
-	// The only user of a fresh server, logged in with the given money and tickets.
+	// A new user, logged in with the given money and tickets.
 	static string Login(Run.Server server, string id, int gold, int jewel, int tickets, string script, string platform = "ANDROID")
 	{
-		OnlineTests.SignUp(server, id, "");
-		OnlineTests.Update(server, 1, 0, tickets, 0, gold, jewel);
+		OnlineTests.Prepare(server, id, gold, jewel, tickets);
 		return Run.Player(Run.NewData(), string.Format(OnlineTests.Login, id, "secret1") + script, server, platform);
 	}
 

@@ -11,9 +11,7 @@ public class SocialTests
 	static string LoggedIn(Run.Server server, string platform, string script, StringBuilder log = null, string data = null)
 	{
 		string id = "s" + platform.ToLower();
-		OnlineTests.SignUp(server, id, "");
-		string seq = Regex.Match(server.Post("game_pang_login_insert2.asp", "userid=" + id + "&userpw=secret1"), "SEQ=\"([0-9]+)").Groups[1].Value;
-		OnlineTests.Update(server, int.Parse(seq), 0, 5);
+		OnlineTests.Prepare(server, id);
 		return Run.Player(data ?? Run.NewData(), string.Format(OnlineTests.Login, id, "secret1") + script, server, platform, log);
 	}
 

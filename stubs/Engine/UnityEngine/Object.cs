@@ -35,8 +35,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object clone = Clone(original, position, rotation);
-			return clone;
+			return Clone(original, position, rotation);
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
