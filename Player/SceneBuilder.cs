@@ -76,7 +76,7 @@ public static class SceneBuilder
 		Button(load.transform, "BtnLoginClick", load);
 		Button(load.transform, "BtnSignUpClick", load);
 
-		// MAIN: one money panel a platform, the level, the shops, options, sharing.
+		// MAIN: one money panel a platform, the level, the play button, the shops, options, sharing.
 		platforms.gamePanel = new UIPanel[Platforms];
 		main._uiGold = new UILabel[Platforms];
 		main._uiJewel = new UILabel[Platforms];
@@ -91,6 +91,7 @@ public static class SceneBuilder
 		main.actionLabel = Label(main.transform, "actionLabel", "");
 		bounder.coinPrice = Label(main.transform, "coinPrice", "");
 		bounder.returnPanel = main;
+		Button(main.transform, "BtnGoClick", main);
 		Button(main.transform, "BtnShopCoinClick", main);
 		platforms.buyJewelPanel = New("buyJewelPanel", main.transform).AddComponent<UIPanel>();
 		Button(platforms.buyJewelPanel.transform, "BtnShopJewelClick", main);

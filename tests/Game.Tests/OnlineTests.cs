@@ -171,6 +171,21 @@ public class OnlineTests
 	}
 
 	[Fact]
+	public void MainsGoButtonStartsARoundForATicketExceptOnWeb()
+	{
+		using (Run.Server server = new Run.Server())
+		{
+			Prepare(server, "golf01", tickets: 1);
+			string go = string.Format(Login, "golf01", "secret1") + "wait 1;click btnClose_Click;click BtnGoClick;wait 2;look";
+			Assert.Contains("== board", Run.Player(Run.NewData(), go, server, "WEB"));
+			Assert.Contains("ACTIONPOINT=\"1\"", server.Post("game_pang_login_insert2.asp", "userid=golf01&userpw=secret1"));
+			Assert.Contains("== board", Run.Player(Run.NewData(), go, server));
+			Assert.Contains("ACTIONPOINT=\"0\"", server.Post("game_pang_login_insert2.asp", "userid=golf01&userpw=secret1"));
+			Assert.Contains("== popup NOTENOUGH", Run.Player(Run.NewData(), go, server));
+		}
+	}
+
+	[Fact]
 	public void OptionsAreStoredAndTheAddressGoesToTheServer()
 	{
 		using (Run.Server server = new Run.Server())
