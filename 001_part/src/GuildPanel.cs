@@ -47,6 +47,10 @@ public class GuildPanel : MonoBehaviour
 	private IEnumerator SetList()
 	{
 		yield return StartCoroutine(LeaderBoardListRemove());
+		// The guilds come with the leaderboard's answer, which may still be on its way after a
+		// login (a log out empties the list).
+		while (LeaderBoarder.ListGuild.Count == 0)
+			yield return null;
 
 		bool isMember = guildSeq > 0 && guildSeq == UserDataBounder.user.GuildSeq;
 		NGUITools.SetActive(myRow.gameObject, isMember);

@@ -61,8 +61,8 @@ public class WebPager : MonoBehaviour
 	{
 		if(!isLoading && Time.time > nextUpdate)
 		{
-			loading = true;
 			LoadPageToMaterial();
+			loading = true;
 			nextUpdate = Time.time + 15.0f;
 		}
 	}

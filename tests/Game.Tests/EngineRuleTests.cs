@@ -54,6 +54,7 @@ public class EngineRuleTests
 					IEnumerator call = ios ? probe.GetDatabyXMLbyIOS(form, n => result = n == null ? "null" : n.InnerXml, "http://game.example" + path)
 						: probe.GetDatabyXML(form, n => result = n == null ? "null" : n.InnerXml, "http://game.example" + path);
 					probe.StartCoroutine(call);
+					EngineHost.Frame();
 					return result;
 				};
 				Assert.Equal("<USERINFO SEQ=\"7\" />", fetch("/ok"));

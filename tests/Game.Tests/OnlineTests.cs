@@ -5,8 +5,8 @@ using Xunit;
 /// <summary>The online jobs, through the Player against the game server stand-in.</summary>
 public class OnlineTests
 {
-	internal const string Signup = "click BtnSignUpClick;type signup_id {0};type signup_pw secret1;type signup_pw_confirm secret1;click BtnSignUp;";
-	internal const string Login = "type _uiSPIDs {0};type _uiSPPWs {1};click BtnLoginClick;";
+	internal const string Signup = "click BtnSignUpClick;type signup_id {0};type signup_pw secret1;type signup_pw_confirm secret1;click BtnSignUp;wait 1;";
+	internal const string Login = "type _uiSPIDs {0};type _uiSPPWs {1};click BtnLoginClick;wait 1;";
 
 	internal static string SignUp(Run.Server server, string id, string more = "look")
 	{
@@ -64,11 +64,12 @@ public class OnlineTests
 			Assert.Contains("input _uiSPPWs: \n", wrong);
 
 			Assert.Contains("== panel MAIN", Run.Player(data, string.Format(Login, "player2", "secret1") + "look", server));
-			string again = Run.Player(data, "look;click BtnGameStart;look", server);
+			string again = Run.Player(data, "look;wait 1;look;click BtnGameStart;look", server);
+			Assert.StartsWith("== panel WAIT\n  wait: Please wait...", again.Substring(again.IndexOf("== panel")));
 			Assert.Contains("== panel START", again);
 			Assert.Contains("== panel MAIN", again.Substring(again.IndexOf("== panel START")));
 
-			string logout = Run.Player(data, "click BtnGameStart;click BtnOptionClick;click BtnLogoutClick;look", server);
+			string logout = Run.Player(data, "wait 1;click BtnGameStart;click BtnOptionClick;click BtnLogoutClick;look", server);
 			Assert.Contains("input _uiSPIDs: player2", Section(logout, "panel LOAD"));
 			Assert.Contains("input _uiSPPWs: secret1", Section(logout, "panel LOAD"));
 			Assert.Contains("== panel LOAD", Run.Player(data, "look", server));
@@ -95,7 +96,7 @@ public class OnlineTests
 	{
 		using (Run.Server server = new Run.Server())
 		{
-			string first = SignUp(server, "player3", "look;click SelectCharacter2;look;click Yes;look");
+			string first = SignUp(server, "player3", "look;click SelectCharacter2;look;click Yes;wait 1;look");
 			Assert.Contains("== popup CHARACTER", first);
 			Assert.Contains("Label: Is this ok?", first);
 			string after = first.Substring(first.LastIndexOf("== popup"));
@@ -139,9 +140,9 @@ public class OnlineTests
 
 			string data = Run.NewData();
 			Run.Player(data, string.Format(Login, "charlie1", "secret1"), server);
-			string refreshed = Run.Player(data, "click BtnGameStart;look;wait 1", server);
+			string refreshed = Run.Player(data, "wait 1;click BtnGameStart;look;wait 1", server);
 			Update(server, 3, 900, 5);
-			refreshed = Run.Player(data, "click BtnGameStart;focus;wait 1;look", server);
+			refreshed = Run.Player(data, "wait 1;click BtnGameStart;focus;wait 1;look", server);
 			Assert.Contains("[myLeaderBoard]\n    sprite _uiTopRanks (badge_1)\n    _uiUsername: charlie1", Section(refreshed, "popup LEADERBOARD"));
 		}
 	}
@@ -176,7 +177,7 @@ public class OnlineTests
 		using (Run.Server server = new Run.Server())
 		{
 			Prepare(server, "golf01", tickets: 1);
-			string go = string.Format(Login, "golf01", "secret1") + "wait 1;click btnClose_Click;click BtnGoClick;wait 2;look";
+			string go = string.Format(Login, "golf01", "secret1") + "click btnClose_Click;click BtnGoClick;wait 2;look";
 			Assert.Contains("== board", Run.Player(Run.NewData(), go, server, "WEB"));
 			Assert.Contains("ACTIONPOINT=\"1\"", server.Post("game_pang_login_insert2.asp", "userid=golf01&userpw=secret1"));
 			Assert.Contains("== board", Run.Player(Run.NewData(), go, server));
@@ -194,7 +195,7 @@ public class OnlineTests
 			Run.Player(data, string.Format(Signup, "foxtrot1") + "click BtnOptionClick;click OptionSoundOnClick;click OptionEffectOnClick;"
 				+ "type option_address 1NewAddress;click BtnOptionClose", server);
 			Assert.Contains("Custodian_SOUND\t0", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
-			string next = Run.Player(data, "click BtnGameStart;click BtnOptionClick;look", server);
+			string next = Run.Player(data, "wait 1;click BtnGameStart;click BtnOptionClick;look", server);
 			string option = Section(next, "popup OPTION");
 			Assert.Contains("button OptionSoundOnClick (switch_off)", option);
 			Assert.Contains("button OptionEffectOnClick (switch_off)", option);

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's WWW and WWWForm: real HTTP, finished when constructed, always to
-// the GAME_SERVER setting (the scheme, host and port of the named address are replaced; its path
-// and query are kept), so no request leaves the machine.
+// Stand-in for the Unity engine's WWW and WWWForm: real HTTP, sent when constructed and done from
+// the frame after the one that made it, as in Unity; always to the GAME_SERVER setting (the scheme,
+// host and port of the named address are replaced; its path and query are kept), so no request
+// leaves the machine.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -20,7 +21,8 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
+		readonly int frame = Time.frameCount;
+		public bool isDone { get { return Time.frameCount > frame; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public string data { get { return text; } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
