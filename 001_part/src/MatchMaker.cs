@@ -272,11 +272,16 @@ public class MatchMaker : MonoBehaviour
 
 	private void Exchange(int ax, int ay, int bx, int by)
 	{
+		SwapCells(ax, ay, bx, by);
+		cells[ax, ay].SetTargetPosition(ax, ay);
+		cells[bx, by].SetTargetPosition(bx, by);
+	}
+
+	private void SwapCells(int ax, int ay, int bx, int by)
+	{
 		Coin a = cells[ax, ay];
 		cells[ax, ay] = cells[bx, by];
 		cells[bx, by] = a;
-		cells[ax, ay].SetTargetPosition(ax, ay);
-		cells[bx, by].SetTargetPosition(bx, by);
 	}
 
 	// Every coin in a line of three or more of one kind, across or down.
@@ -316,11 +321,9 @@ public class MatchMaker : MonoBehaviour
 					if (to[0] >= width || to[1] >= height || IsItem(cells[x, y].Type) || IsItem(cells[to[0], to[1]].Type))
 						continue;
 					Coin a = cells[x, y];
-					cells[x, y] = cells[to[0], to[1]];
-					cells[to[0], to[1]] = a;
+					SwapCells(x, y, to[0], to[1]);
 					List<Coin> line = FindLines();
-					cells[to[0], to[1]] = cells[x, y];
-					cells[x, y] = a;
+					SwapCells(x, y, to[0], to[1]);
 					if (line.Count > 0)
 					{
 						if (!line.Contains(a))

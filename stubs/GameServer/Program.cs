@@ -187,15 +187,16 @@ namespace GameServer
             User u = FindBySeq(form);
             if (u == null)
                 return data;
+            List<User> ranked = ByWeekScore(Users);
             List<User> guildMembers = ByWeekScore(Users.Where(m => u.Guild > 0 && m.Guild == u.Guild));
             data.Add(new XElement("USERINFO",
                 new XAttribute("ACTIONPOINT", u.Tickets),
                 new XAttribute("DATE", Date(DateTime.Now)), new XAttribute("LOGDATE", Date(u.LogDate)),
-                new XAttribute("RANK", ByWeekScore(Users).IndexOf(u) + 1),
+                new XAttribute("RANK", ranked.IndexOf(u) + 1),
                 new XAttribute("GUILDRANK", guildMembers.IndexOf(u) + 1),
                 new XAttribute("WEEKSCORE", u.WeekScore),
                 new XAttribute("ACTIONTIME", u.ActionTime)));
-            foreach (User p in ByWeekScore(Users))
+            foreach (User p in ranked)
                 data.Add(new XElement("PLAYERS",
                     new XAttribute("LEVEL", p.Level), new XAttribute("NAME", p.Id),
                     new XAttribute("SCORE", p.WeekScore), new XAttribute("FACE", FaceOf(p))));

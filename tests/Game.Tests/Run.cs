@@ -25,13 +25,7 @@ public static class Run
 
 	public static string Player(string data, string script, out int exitCode, Server server = null, string platform = "ANDROID", StringBuilder log = null)
 	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --platform " + platform)
-		{
-			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
-		};
-		info.Environment["GAME_DATA"] = data;
-		info.Environment["GAME_SERVER"] = server == null ? "http://127.0.0.1:9" : server.Url;
-		using (Process p = Process.Start(info))
+		using (Process p = Process.Start(PlayerStart(data, server == null ? "http://127.0.0.1:9" : server.Url, platform)))
 		{
 			p.ErrorDataReceived += (s, e) => { if (log != null && e.Data != null) lock (log) log.AppendLine(e.Data); };
 			p.BeginErrorReadLine();
@@ -43,6 +37,17 @@ public static class Run
 			exitCode = p.ExitCode;
 			return output;
 		}
+	}
+
+	static ProcessStartInfo PlayerStart(string data, string serverUrl, string platform)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --platform " + platform)
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+		};
+		info.Environment["GAME_DATA"] = data;
+		info.Environment["GAME_SERVER"] = serverUrl;
+		return info;
 	}
 
 	public static int FreePort()
@@ -61,13 +66,7 @@ public static class Run
 
 		public Session(Server server, string data = null, string platform = "ANDROID")
 		{
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --platform " + platform)
-			{
-				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
-			};
-			info.Environment["GAME_DATA"] = data ?? NewData();
-			info.Environment["GAME_SERVER"] = server.Url;
-			process = Process.Start(info);
+			process = Process.Start(PlayerStart(data ?? NewData(), server.Url, platform));
 			process.ErrorDataReceived += (s, e) => { };
 			process.BeginErrorReadLine();
 		}
