@@ -51,6 +51,7 @@ public class Coin : MonoBehaviour {
 		// Stops any running hint or animation first, so two frame loops never write the sprite at
 		// once.
 		StopAllCoroutines();
+		hint=false;
 		yield return StartCoroutine(GetAnimation());
 	}
 	

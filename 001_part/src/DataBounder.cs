@@ -38,7 +38,7 @@ public class DataBounder<T> : MonoBehaviour where T : MonoBehaviour {
 	void Awake(){
 		switch (PlatformManager.platform) {
 		case PLATFORMTYPE.ANDROID:
-			 ServerAddress = "http://dev-server.example/bitGameMobile/puzzle/"; 
+			 ServerAddress = "https://dev-server.example/bitGameMobile/puzzle/"; 
 			break;
 			
 		case PLATFORMTYPE.FACEBOOK:
@@ -136,6 +136,7 @@ public class DataBounder<T> : MonoBehaviour where T : MonoBehaviour {
 			Error = ServerERROR.SERVER_CONNECT_FAIL;
 			Debug.LogError(web.error);
 		}
+		web.Dispose();
 	}
 	
 	public IEnumerator GetDatabyXMLbyIOS(Dictionary<string, string> _dictionary, System.Action<XmlNode> _dataNode, string _URL)
@@ -221,7 +222,7 @@ public class DataBounder<T> : MonoBehaviour where T : MonoBehaviour {
 		
 		get
 		{
-			// Once any instance has been destroyed, this returns null for every later access.
+			// Once the application has begun to quit, this returns null for every later access.
 			if (applicationIsQuitting) {
 				
 				return null;
@@ -253,7 +254,7 @@ public class DataBounder<T> : MonoBehaviour where T : MonoBehaviour {
 		}
 	}
 	
-	public void OnDestroy () {
+	protected void OnApplicationQuit () {
 		applicationIsQuitting = true;
 	}
 }

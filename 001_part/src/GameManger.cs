@@ -455,7 +455,7 @@ public class GameManger : Singleton<GameManger>
 
         yield return StartCoroutine(TimeGameEnd());
 
-        IsPlaying = true;
+        IsPlaying = false;
 
         // Refunds the bomb if it is still selected.
         if (selectitemBoom)

@@ -10,7 +10,7 @@ using System.Xml;
 public class ItemData : MonoBehaviour {
 
 	/// <summary>
-	/// Static lists are never cleared, so a second Awake appends every catalogue entry again.
+	/// Each Awake clears the static lists before it loads, so a second Awake keeps one entry an item.
 	/// </summary>
 	private static List<ItemInfo> mJewelItemList = new List<ItemInfo>();
 	private static List<ItemInfo> mCoinItemList = new List<ItemInfo>();
@@ -20,6 +20,9 @@ public class ItemData : MonoBehaviour {
 	{
 		TextAsset asset = Resources.Load( "Pang_Item", typeof( TextAsset ) ) as TextAsset;
 		XmlDocument doc = loadXml( asset );
+		mJewelItemList.Clear();
+		mCoinItemList.Clear();
+		mHeartItemList.Clear();
 
 		XmlNodeList rootList = doc.SelectNodes( "Data/Item" );
 		foreach( XmlNode node in rootList )
@@ -29,10 +32,9 @@ public class ItemData : MonoBehaviour {
 
 			ItemInfo its = new ItemInfo();
 			its.Type = (PurchaseType)Enum.Parse( typeof( PurchaseType ) , node.SelectSingleNode( "ptype" ).InnerText );
-			// Parsing uses the current culture, so a decimal comma locale can misread prices like
-			// "0.99".
-			its.Price = float.Parse( node.SelectSingleNode( "price" ).InnerText );
-			its.Count = float.Parse( node.SelectSingleNode( "count" ).InnerText );
+			// The catalogue writes a decimal point, so it is read the same in every locale.
+			its.Price = float.Parse( node.SelectSingleNode( "price" ).InnerText, System.Globalization.CultureInfo.InvariantCulture );
+			its.Count = float.Parse( node.SelectSingleNode( "count" ).InnerText, System.Globalization.CultureInfo.InvariantCulture );
 			its.Code = int.Parse( node.SelectSingleNode( "code" ).InnerText );
 			its.ID = node.SelectSingleNode( "id" ).InnerText;
 			switch( st )

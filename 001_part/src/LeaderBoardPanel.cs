@@ -18,11 +18,12 @@ public class LeaderBoardPanel : MonoBehaviour {
 	{
 		player = _player;
 		
-		// For the signed-in player's own row on a guild board, Rank2 overwrites Rank, and the
-		// change stays on the shared PlayerData.
+		// For the signed-in player's own row on a guild board, Rank2 is shown; the shared
+		// PlayerData keeps its Rank.
+		int shownRank = player.Rank;
 		if (player.ItsMe && isGuild)
 		{
-			player.Rank = player.Rank2;
+			shownRank = player.Rank2;
 		}
 		
 		_uiScore.text = player.WeekScore.ToString();
@@ -36,16 +37,16 @@ public class LeaderBoardPanel : MonoBehaviour {
 		// instead.
 		foreach(UISprite sprite in _uiTopRanks)
 		{
-			if (i == player.Rank)
+			if (i == shownRank)
 			{
 				rank++;
 			}
 			
-			sprite.gameObject.SetActive(( i == player.Rank ));
+			sprite.gameObject.SetActive(( i == shownRank ));
 			i++;
 		}
 		_uiRank.gameObject.SetActive(( rank == 0 ));
-		_uiRank.text = player.Rank.ToString();
+		_uiRank.text = shownRank.ToString();
 		
 		// FaceSeq is 1-based. Zero or a value above the sample count throws IndexOutOfRange.
 		_uiFace.spriteName = _uiFaceSamples[_player.FaceSeq-1].spriteName;

@@ -86,11 +86,12 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 			temp=(int)(needExp * addNeedExp);
 		}
 		
-		if(totalExp > needExp) {
+		if(totalExp >= stackedExp) {
 			totalExp = temp3;
 			level = temp2;
 		} else {
 			level=returnint;
+			NeedExpCheck();
 		}
 	}
 	
@@ -114,6 +115,7 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 			Secretary.AddLog_EXP_ROLLBACK(_addExp);
 			totalExp -= _addExp;
 		} else if(_count > 0) {
+			_levelUpAccount = _count;
 			level+=_count;
 			Secretary.AddLog_LEVELUP(_count);
 			// Recomputes needExp and stackedExp for the new level.
@@ -129,12 +131,12 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 		int addedExp = 0;
 		int levelUpAccount = 0;
 		while(true) {
-			addedExp = (int)(needExp * addNeedExp);
-			// stackedExp is advanced in place here. Each step adds the same needExp, not a grown
-			// one.
-			stackedExp += neededExp;
+			addedExp = (int)(neededExp * addNeedExp);
+			// Works on copies, so stackedExp is left as it was; each step's need grows by 15%.
+			stacked += neededExp;
+			neededExp += addedExp;
 			
-			if((_upExp) > stackedExp) {
+			if((_upExp) > stacked) {
 				levelUpAccount ++;
 				l = levelUpAccount + 1;
 			} else {

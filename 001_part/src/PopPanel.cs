@@ -43,7 +43,8 @@ public class PopPanel : Popup
 			if (PlatformManager.platform != PLATFORMTYPE.WEB)
 			{
 				// Non-web builds refresh the ticket timer every 0.21 seconds after a one-second
-				// delay. Nothing shown cancels it.
+				// delay; each Init replaces the repeat of the one before.
+				CancelInvoke("HeartUpdate");
 				InvokeRepeating("HeartUpdate", 1.0f, 0.21f);
 			}
 			break;

@@ -41,7 +41,7 @@ public class ScoreRefree : Singleton<ScoreRefree>
     {
         // This running in-game total is separate from the final score EndGame computes.
         stackPlayingScore += _score;
-        ScoreString = string.Format("{0:N}", stackPlayingScore.ToString());
+        ScoreString = string.Format("{0:N}", stackPlayingScore);
     }
 
     public static void EndGame(int _score, int _level, int _gold, out bool _isBestScore, out bool _isWeekScore)
@@ -56,7 +56,7 @@ public class ScoreRefree : Singleton<ScoreRefree>
 
         // Final score = base + level bonus + gold; for 12345, level 7 and gold 50 that is 13259.
         nowScore = _score + (int)(levelScore) + _gold;
-        ScoreString = string.Format("{0:N}", nowScore.ToString());
+        ScoreString = string.Format("{0:N}", nowScore);
 
         // Strictly greater, so tying the best score neither counts as a record nor changes
         // LatedBestScore.

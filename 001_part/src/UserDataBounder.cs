@@ -45,14 +45,14 @@ public class UserDataBounder : DataBounder<UserDataBounder>
 			dictionary.Add("SQLTYPE", "LOGIN");
 		}
 		
-		string connectURL = "http://api.example/bitGameMobile/puzzle/game_pang_login_insert2.asp";
+		string connectURL = "https://api.example/bitGameMobile/puzzle/game_pang_login_insert2.asp";
 
 		if(_isFacebook)
 		{ 
 			switch( PlatformManager.platform )
 			{
 				case PLATFORMTYPE.ANDROID:
-					connectURL = "http://api.example/bitGameMobile/puzzle/game_pang_facebooklogin_insert.asp";
+					connectURL = "https://api.example/bitGameMobile/puzzle/game_pang_facebooklogin_insert.asp";
 					break; 
 
 				case PLATFORMTYPE.IOS: 
@@ -422,7 +422,7 @@ public class UserDataBounder : DataBounder<UserDataBounder>
                     if ( DATA_COMPLETE )
 	                {
                         XmlNode priceNode = dataNode.SelectSingleNode("PRICE");
-		                bitCoinValue = (float)System.Math.Round( float.Parse(priceNode.Attributes.GetNamedItem("DOLLOR").InnerText), 2 );
+		                bitCoinValue = (float)System.Math.Round( float.Parse(priceNode.Attributes.GetNamedItem("DOLLOR").InnerText, System.Globalization.CultureInfo.InvariantCulture), 2 );
 						coinPrice.text = bitCoinValue.ToString();
 			            Debug.Log(bitCoinValue);
 		            }
@@ -444,5 +444,6 @@ public class UserDataBounder : DataBounder<UserDataBounder>
 
     void OnApplicationQuit()
     {
+        base.OnApplicationQuit();
     }
 }

@@ -16,7 +16,7 @@ public class ValidationMember : Singleton<ValidationMember>
 	private static Regex regex_pass = new Regex("^[A-Za-z0-9]{" + minLength_pass + "," + maxLength_pass + "}$");
 	private static Regex regex_name = new Regex("^[a-zA-Z0-9가-힣]{" + minLength_name + "," + maxLength_name + "}$");
 	private static Regex regex_email = new Regex(@"^(?(\"")(\""[^\""]+?\""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])" +
-                      @"*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-\w]*[0-9a-z]*\.)+[a-z0-9]{2,17}))$");
+                      @"*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-\w]*[0-9a-z]*\.)+[a-z0-9]{2,17}))$", RegexOptions.IgnoreCase);
 
 	private static bool emailInvalid = false;
 	

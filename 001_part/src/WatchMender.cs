@@ -39,7 +39,7 @@ public class WatchMender : Singleton<WatchMender>
 			tick += FLOWTIME;
 			width -= tickWidth;
 
-			if(timer.Seconds < NEARTIME && !nearTimeOn)
+			if(timer.TotalSeconds < NEARTIME && !nearTimeOn)
 			{
 				nearTimeOn = true;
 			}

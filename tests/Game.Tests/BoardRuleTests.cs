@@ -168,6 +168,32 @@ public class BoardRuleTests
 		Assert.Equal(2, LevelAppraiser.Level());
 		Assert.Equal(345, LevelAppraiser.NeedExp());
 		Assert.Equal(60, LevelAppraiser.StepExp());
+
+		// Two steps at once: 300 then 345 to level 3, whose step needs 396.
+		LevelAppraiser.Summon(1, 0);
+		LevelAppraiser.GetEXP(1000, out count, out up);
+		Assert.Equal(2, count);
+		Assert.Equal(3, LevelAppraiser.Level());
+		Assert.Equal(396, LevelAppraiser.NeedExp());
+		// A saved level above what the experience reaches drops to it: 500 is past 300, short of 645.
+		LevelAppraiser.Summon(3, 500);
+		Assert.Equal(2, LevelAppraiser.Level());
+		Assert.Equal(200, LevelAppraiser.StepExp());
+	}
+
+	[Fact]
+	public void CoinsTurnAngryOnlyInTheTimersLastTenSeconds()
+	{
+		MatchMaker match = NewBoard();
+		match.StartCoroutine(WatchMender.TimerStart(300));
+		Frames(30);
+		Assert.DoesNotContain(match.GetComponentsInChildren<Coin>(), c => c.isAngry);
+		for (int i = 0; i < 3000 && !WatchMender.nearTimeOn; i++) EngineHost.Frame();
+		Assert.InRange(WatchMender.width, 1, 300 * 0.2f);
+		EngineHost.Frame();
+		Assert.Contains(match.GetComponentsInChildren<Coin>(), c => c.isAngry);
+		Object.Destroy(match.gameObject);
+		EngineHost.Frame();
 	}
 
 	[Fact]

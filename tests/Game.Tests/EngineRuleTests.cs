@@ -70,6 +70,27 @@ public class EngineRuleTests
 			UnityEngine.Object.DestroyImmediate(probe.gameObject);
 			listener.Stop();
 		}
+		// A destroyed instance is not a quit: the next access makes a new one.
+		Probe made = Probe.Instance;
+		Assert.NotNull(made);
+		UnityEngine.Object.DestroyImmediate(made.gameObject);
+	}
+
+	[Fact]
+	public void CatalogueLoadsOnceAnItemInAnyLocale()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			new GameObject("items").AddComponent<ItemData>();
+			new GameObject("items again").AddComponent<ItemData>();
+			Assert.Equal(new[] { 0.99f, 4.99f }, ItemData.GetItemInfo(ShopType.JEWEL).ConvertAll(i => i.Price));
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -74,6 +74,7 @@ public class RuleTests
 	[Theory]
 	[InlineData("player@example.com", true)]
 	[InlineData("first.last@sub.example.org", true)]
+	[InlineData("Player@Example.com", true)]
 	[InlineData("player@", false)]
 	[InlineData("pla..yer@example.com", false)]
 	[InlineData("", false)]

@@ -58,6 +58,8 @@ namespace UnityEngine
 			Coroutines.AddInvoke(this, methodName, time, repeatRate);
 		}
 
+		public void CancelInvoke(string methodName) { Coroutines.RemoveInvoke(this, methodName); }
+
 	}
 
 	public class Transform : Component, IEnumerable

@@ -116,5 +116,10 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { owner = owner, method = method, next = Time.time + delay, rate = rate });
 		}
+
+		internal static void RemoveInvoke(MonoBehaviour owner, string method)
+		{
+			invokes.RemoveAll(i => i.owner == owner && i.method == method);
+		}
 	}
 }
