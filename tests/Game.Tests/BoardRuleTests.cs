@@ -192,6 +192,8 @@ public class BoardRuleTests
 		Assert.InRange(WatchMender.width, 1, 300 * 0.2f);
 		EngineHost.Frame();
 		Assert.Contains(match.GetComponentsInChildren<Coin>(), c => c.isAngry);
+		// The warning is static; the other boards here start without it, as a new round does.
+		WatchMender.nearTimeOn = false;
 		Object.Destroy(match.gameObject);
 		EngineHost.Frame();
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Xml;
@@ -79,8 +80,8 @@ public class EngineRuleTests
 	[Fact]
 	public void CatalogueLoadsOnceAnItemInAnyLocale()
 	{
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			new GameObject("items").AddComponent<ItemData>();
@@ -89,7 +90,7 @@ public class EngineRuleTests
 		}
 		finally
 		{
-			System.Globalization.CultureInfo.CurrentCulture = culture;
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 
