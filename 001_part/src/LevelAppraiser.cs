@@ -24,7 +24,7 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 	}
 	
 	public static float GetExpProgress() {
-		return (float) StepExp() / (float) needExp;
+		return (float) StepExp() / needExp;
 	}
 	
 	public static int Level() {
@@ -61,15 +61,13 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 	{
 		stackedExp = 0;
 		needExp=defaultNeedExp;
-		int temp=0;
-		int returnint = 0;
-		int temp2 = level;
-		int temp3 = totalExp;
+		int addedExp=0;
+		int reachedLevel = 0;
 		
 		for (int i = 1; i < level+1; i++)
 		{
 			//요구 경험치 = 요구 경험치 + (요구 경험치 의 15%)
-			needExp = needExp + temp;
+			needExp = needExp + addedExp;
 			
 			// Stops once the total falls short of the levels already stacked, so level can drop to
 			// the last step reached.
@@ -77,30 +75,27 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 				break;
 			}
 			
-			returnint=i;
+			reachedLevel=i;
 			
 			if(i < level) {
 				stackedExp += needExp;
 			}
 			
-			temp=(int)(needExp * addNeedExp);
+			addedExp=(int)(needExp * addNeedExp);
 		}
 		
-		if(totalExp >= stackedExp) {
-			totalExp = temp3;
-			level = temp2;
-		} else {
-			level=returnint;
+		if(totalExp < stackedExp) {
+			level=reachedLevel;
 			NeedExpCheck();
 		}
 	}
 	
-	public static void GetEXP(int _addExp, out int _levelUpAccount, out bool _isLevelUp) {
+	public static void GetEXP(int _addExp, out int _levelUpCount, out bool _isLevelUp) {
 		
 		totalExp += _addExp;
 		Secretary.AddLog_EXP(_addExp);
 		
-		_levelUpAccount = 0;
+		_levelUpCount = 0;
 		// A level-up needs experience within the level strictly above needExp.
 		_isLevelUp = (totalExp - stackedExp) > needExp;
 		int _count = 0;
@@ -115,7 +110,7 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 			Secretary.AddLog_EXP_ROLLBACK(_addExp);
 			totalExp -= _addExp;
 		} else if(_count > 0) {
-			_levelUpAccount = _count;
+			_levelUpCount = _count;
 			level+=_count;
 			Secretary.AddLog_LEVELUP(_count);
 			// Recomputes needExp and stackedExp for the new level.
@@ -127,27 +122,25 @@ public class LevelAppraiser : Singleton<LevelAppraiser> {
 	private static int CanLevelUp(int _upExp) {
 		int neededExp = needExp;
 		int stacked = stackedExp;
-		int l = level;
 		int addedExp = 0;
-		int levelUpAccount = 0;
+		int levelUpCount = 0;
 		while(true) {
 			addedExp = (int)(neededExp * addNeedExp);
 			// Works on copies, so stackedExp is left as it was; each step's need grows by 15%.
 			stacked += neededExp;
 			neededExp += addedExp;
 			
-			if((_upExp) > stacked) {
-				levelUpAccount ++;
-				l = levelUpAccount + 1;
+			if(_upExp > stacked) {
+				levelUpCount ++;
 			} else {
 				break;
 			}
 			
-			if(levelUpAccount > MAXLEVELUP) {
+			if(levelUpCount > MAXLEVELUP) {
 				break;
 			}
 		}
 		
-		return levelUpAccount;
+		return levelUpCount;
 	}
 }

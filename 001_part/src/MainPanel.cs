@@ -197,21 +197,21 @@ public class MainPanel : MonoBehaviour {
 		// Gold is added locally before EndGame and before the server update in UpdateScore.
 		UserDataBounder.user.SetGold(UserDataBounder.user.GetGold + getGold);
 		
-		bool isSucceedLevelUp = false;
-		bool isValid = false;
+		bool isBestScore = false;
+		bool isWeekScore = false;
 
-		ScoreRefree.EndGame(GameManger.chkScore, LevelAppraiser.Level(), getGold, out isSucceedLevelUp, out isValid);
+		ScoreRefree.EndGame(GameManger.chkScore, LevelAppraiser.Level(), getGold, out isBestScore, out isWeekScore);
 		
-		bool isEndLevel = false;
-		int LEVELEXP = 0;
-		// The 110 is passed straight through. isEndLevel decides whether confirming opens level-up
+		bool isLevelUp = false;
+		int levelUpCount = 0;
+		// The 110 is passed straight through. isLevelUp decides whether confirming opens level-up
 		// or returns to main.
-		LevelAppraiser.GetEXP(110, out LEVELEXP, out isEndLevel);
+		LevelAppraiser.GetEXP(110, out levelUpCount, out isLevelUp);
 		
 		// Clear first so the confirm button never keeps the handler from an earlier round.
 		_uiScoreConfirmBtn.onClick.Clear();
 		
-		if (isEndLevel)
+		if (isLevelUp)
 		{
 			_uiScoreConfirmBtn.onClick.Add(new EventDelegate(this, "GoLevelUp"));
 		}
