@@ -97,15 +97,17 @@ public class RoundTests
 			string undone = player.Do(Swap(after, false) + ";wait 1;look");
 			Assert.Equal(Board(after), Board(undone));
 
-			(int, int) bomb = Board(undone).Single(p => p.Value == '*').Key;
-			int before = Number(undone, "lb_score");
+			// The clock first: the bomb would clear it when it lies beside it.
+			(int, int) clock = Board(undone).Single(p => p.Value == '+').Key;
+			string later = player.Do("drag " + clock.Item1 + " " + clock.Item2 + " " + clock.Item1 + " " + clock.Item2 + ";wait 2;look");
+			Assert.InRange(Number(later, "TimerLabel"), Number(undone, "TimerLabel") + 2, Number(undone, "TimerLabel") + 3);
+
+			string calm = Settled(player, "wait 1");
+			(int, int) bomb = Board(calm).Single(p => p.Value == '*').Key;
+			int before = Number(calm, "lb_score");
 			string boom = Settled(player, "drag " + bomb.Item1 + " " + bomb.Item2 + " " + bomb.Item1 + " " + bomb.Item2);
 			Assert.DoesNotContain('*', Board(boom).Values);
 			Assert.True(Number(boom, "lb_score") >= before + 40);
-
-			(int, int) clock = Board(boom).Single(p => p.Value == '+').Key;
-			string later = player.Do("drag " + clock.Item1 + " " + clock.Item2 + " " + clock.Item1 + " " + clock.Item2 + ";wait 2;look");
-			Assert.InRange(Number(later, "TimerLabel"), Number(boom, "TimerLabel") + 2, Number(boom, "TimerLabel") + 3);
 		}
 	}
 
