@@ -31,7 +31,7 @@ public class BoomBar : MonoBehaviour
 
         ForeSprite.fillAmount = value;
 
-        if (((float)(nowLevel - 1)/(float)labelMaxLevel) > value || ((float)nowLevel / (float)labelMaxLevel) < value)
+        if (((float)(nowLevel - 1)/labelMaxLevel) > value || ((float)nowLevel / labelMaxLevel) < value)
         {
             levelChange();
         }

@@ -412,7 +412,7 @@ public class GameManger : Singleton<GameManger>
             lb_score.text = string.Format("{0}", MatchMaker.score);
 			
 			// Lerp clamps the pang/boomCount ratio to 0..1, so the bar never overfills.
-			boomBar.Progresive(Mathf.Lerp(0f, 1f, (float)MatchMaker.pang / (float)MatchMaker.boomCount));
+			boomBar.Progresive(Mathf.Lerp(0f, 1f, (float)MatchMaker.pang / MatchMaker.boomCount));
             MatchMaker.IsPlay = true;
 
             // The fill uses the previous tick's flowTime, so it lags the label by one 0.1 s step.
@@ -421,7 +421,7 @@ public class GameManger : Singleton<GameManger>
 
 			//あと10秒フラグだと効果音がなる。
 			//이펙트음 (효과음)
-			if (flowTime > ((gameTime - nearTime)) && !nearTimeCheck)
+			if (flowTime > (gameTime - nearTime) && !nearTimeCheck)
 			{
 				nearTimeCheck = true;
 				if (match._nearTimeSound != null && match.isPlaySound)

@@ -94,7 +94,7 @@ public class MainPanel : MonoBehaviour {
 		loginButtonCheck = true;
 		// The ID and password inputs are indexed by the platform enum value, so each array needs
 		// an entry for every platform.
-		yield return StartCoroutine(DataBounder<UserDataBounder>.Instance.Login(_uiSPIDs[(int)PlatformManager.platform].value.ToString(), _uiSPPWs[(int)PlatformManager.platform].value.ToString(), false));
+		yield return StartCoroutine(DataBounder<UserDataBounder>.Instance.Login(_uiSPIDs[(int)PlatformManager.platform].value, _uiSPPWs[(int)PlatformManager.platform].value, false));
 
 		if (UserDataBounder.Logged)
 		{

@@ -226,33 +226,29 @@ public class PopPanel : Popup
 		if (signup_id.value == "ID")
 		{
 			UILabel lb = signup_id.gameObject.GetComponent<UILabel>();
-			string _value = string.Empty;
-			signup_id.value = _value;
-			lb.text = _value;
+			signup_id.value = string.Empty;
+			lb.text = string.Empty;
 		}
 
 		if (signup_pw.value == "PASSWORD")
 		{
 			UILabel lb = signup_pw.gameObject.GetComponent<UILabel>();
-			string _value = string.Empty;
-			signup_pw.value = _value;
-			lb.text = _value;
+			signup_pw.value = string.Empty;
+			lb.text = string.Empty;
 		}
 
 		if (signup_pw_confirm.value == "CONFIRM PASSWORD")
 		{
 			UILabel lb = signup_pw_confirm.gameObject.GetComponent<UILabel>();
-			string _value = string.Empty;
-			signup_pw_confirm.value = _value;
-			lb.text = _value;
+			signup_pw_confirm.value = string.Empty;
+			lb.text = string.Empty;
 		}
 	
 		if (signup_address.value == "PLEASE ENTER YOUR BITCOIN ADDRESS")
 		{
 			UILabel lb = signup_address.gameObject.GetComponent<UILabel>();
-			string _value = string.Empty;
-			signup_address.value = _value;
-			lb.text = _value;
+			signup_address.value = string.Empty;
+			lb.text = string.Empty;
 		}
 
 		// Checks run in order (ID, password match, password rules) and only the first failure is
@@ -292,7 +288,7 @@ public class PopPanel : Popup
 
 		// enableID is set by the IDCheck call just above, and the user is inserted only when the
 		// ID is free.
-		if (UserDataBounder.enableID == true)
+		if (UserDataBounder.enableID)
 		{
 			yield return StartCoroutine(DataBounder<UserDataBounder>.Instance.InsertUser(signup_id.value, signup_pw.value, signup_address.value));
 			ActivePanel(false);

@@ -48,14 +48,14 @@ public class ScoreRefree : Singleton<ScoreRefree>
     {
         // Bonus is level percent of the base score, truncated: 12345 at level 7 gives (int)(12345
         // * 0.07) = 864.
-        levelScore = (int)(1f * _score * (LEVELPERCENT * _level));
+        levelScore = (int)(_score * (LEVELPERCENT * _level));
         stackScore = _score;
 
         _isBestScore = false;
         _isWeekScore = false;
 
         // Final score = base + level bonus + gold; for 12345, level 7 and gold 50 that is 13259.
-        nowScore = _score + (int)(levelScore) + _gold;
+        nowScore = _score + levelScore + _gold;
         ScoreString = string.Format("{0:N}", nowScore);
 
         // Strictly greater, so tying the best score neither counts as a record nor changes

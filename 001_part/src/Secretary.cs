@@ -123,7 +123,7 @@ public class Secretary : Singleton<Secretary>
     /// </summary>
     public static IEnumerator UpLoadLog()
     {
-        string _str = UploadLogString();
+        UploadLogString();
 
         yield return null;
     }

@@ -363,7 +363,7 @@ public class UserDataBounder : DataBounder<UserDataBounder>
 		if( dataNode != null )
 		{
 			XmlNode userNode = dataNode.SelectSingleNode("USERID");
-			enableID = userNode.Attributes.GetNamedItem("HAVE").InnerText == "0" ? (true) : (false);
+			enableID = userNode.Attributes.GetNamedItem("HAVE").InnerText == "0";
 		}
 	}
 
