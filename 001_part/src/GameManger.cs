@@ -436,7 +436,7 @@ public class GameManger : Singleton<GameManger>
 				
 				continueFlag = true;
 				
-				PanelManager.GetInstance.TwoBtnImgMessage.OnPanel("10 more seconds?");
+				PanelManager.GetInstance.TwoBtnImgMessage.OnPanel(MSG.GAME_ADDSECOND);
 				PanelManager.GetInstance.TwoBtnImgMessage.YesEvent += yesAddSecond;
 				PanelManager.GetInstance.TwoBtnImgMessage.NoEvent += noAddSecond;
 				Time.timeScale = 0;

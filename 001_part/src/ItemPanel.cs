@@ -31,13 +31,13 @@ public class ItemPanel : MonoBehaviour {
 		switch( mItemInfo.Type )
 		{
 		case PurchaseType.COIN :
-			Singleton<PanelManager>.GetInstance.TwoBtnMessage.OnPanel( "Do you want to make a purchase?" ); 
+			Singleton<PanelManager>.GetInstance.TwoBtnMessage.OnPanel( MSG.SHOP_BUY ); 
 			// Subscribes on every click; repeated clicks stack handlers, so one confirmation can
 			// buy several times.
 			Singleton<PanelManager>.GetInstance.TwoBtnMessage.YesEvent+=buy;
 			break;
 		case PurchaseType.GEM :
-			Singleton<PanelManager>.GetInstance.TwoBtnMessage.OnPanel( "Do you want to make a purchase?" ); 
+			Singleton<PanelManager>.GetInstance.TwoBtnMessage.OnPanel( MSG.SHOP_BUY ); 
 			Singleton<PanelManager>.GetInstance.TwoBtnMessage.YesEvent+=buy;
 			break;
 		case PurchaseType.CASH :
@@ -78,12 +78,12 @@ public class ItemPanel : MonoBehaviour {
 				case ShopType.COIN : break;
 				case ShopType.HEART : TicketAgent.AddTicketCount( (int)mItemInfo.Count ); break;
 				}
-				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( "Purchase Success!" );
+				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( MSG.SHOP_BUY_SUCCESS );
 				// Saving runs as a coroutine on this panel, so disabling the panel stops it.
 				StartCoroutine( DataBounder<UserDataBounder>.Instance.UpdateUserData( UserDataBounder.user ) );
 				Singleton<PanelManager>.GetInstance.RefreshUserPanel();
 			}else {
-				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( "Purchase Fail!" );
+				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( MSG.SHOP_BUY_FAIL );
 			}
 			break;
 		case PurchaseType.GEM :
@@ -94,11 +94,11 @@ public class ItemPanel : MonoBehaviour {
 				case ShopType.COIN : UserDataBounder.user.AddGold( (int)mItemInfo.Count ); break;
 				case ShopType.HEART : TicketAgent.AddTicketCount( (int)mItemInfo.Count ); break;
 				}
-				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( "Purchase Success!" );
+				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( MSG.SHOP_BUY_SUCCESS );
 				StartCoroutine( DataBounder<UserDataBounder>.Instance.UpdateUserData( UserDataBounder.user ) );
 				Singleton<PanelManager>.GetInstance.RefreshUserPanel();
 			}else {
-				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( "Purchase Fail!" );
+				Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel( MSG.SHOP_BUY_FAIL );
 			}
 			break;
 		}

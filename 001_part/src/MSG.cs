@@ -1,6 +1,5 @@
 /// <summary>
-/// Shared user-facing strings. GAME_ADDSECOND matches the literal passed to the extension prompt in
-/// GameManger.
+/// Shared user-facing strings.
 /// </summary>
 public class MSG
 {

@@ -61,12 +61,12 @@ public class PopPanel : Popup
 			break;
 			
 		case POPTYPE.SIGNUP:
-			// Placeholder text is written into the label. BtnSignUp compares against these same
-			// strings, so both must change together.
-			signup_id.gameObject.GetComponent<UILabel>().text = "ID";
-			signup_pw.gameObject.GetComponent<UILabel>().text = "PASSWORD";
-			signup_pw_confirm.gameObject.GetComponent<UILabel>().text = "CONFIRM PASSWORD";
-			signup_address.gameObject.GetComponent<UILabel>().text = "PLEASE ENTER YOUR BITCOIN ADDRESS";
+			// Placeholder text is written into the label; BtnSignUp compares against the same MSG
+			// strings.
+			signup_id.gameObject.GetComponent<UILabel>().text = MSG.SIGNUP_ID;
+			signup_pw.gameObject.GetComponent<UILabel>().text = MSG.SIGNUP_PASS;
+			signup_pw_confirm.gameObject.GetComponent<UILabel>().text = MSG.SIGNUP_CONFIRM;
+			signup_address.gameObject.GetComponent<UILabel>().text = MSG.SIGNUP_ADDRESS;
 			break;
 
 		}
@@ -223,28 +223,28 @@ public class PopPanel : Popup
 	{
 		// Any field still holding its placeholder is emptied, so validation sees "" and not the
 		// hint text.
-		if (signup_id.value == "ID")
+		if (signup_id.value == MSG.SIGNUP_ID)
 		{
 			UILabel lb = signup_id.gameObject.GetComponent<UILabel>();
 			signup_id.value = string.Empty;
 			lb.text = string.Empty;
 		}
 
-		if (signup_pw.value == "PASSWORD")
+		if (signup_pw.value == MSG.SIGNUP_PASS)
 		{
 			UILabel lb = signup_pw.gameObject.GetComponent<UILabel>();
 			signup_pw.value = string.Empty;
 			lb.text = string.Empty;
 		}
 
-		if (signup_pw_confirm.value == "CONFIRM PASSWORD")
+		if (signup_pw_confirm.value == MSG.SIGNUP_CONFIRM)
 		{
 			UILabel lb = signup_pw_confirm.gameObject.GetComponent<UILabel>();
 			signup_pw_confirm.value = string.Empty;
 			lb.text = string.Empty;
 		}
 	
-		if (signup_address.value == "PLEASE ENTER YOUR BITCOIN ADDRESS")
+		if (signup_address.value == MSG.SIGNUP_ADDRESS)
 		{
 			UILabel lb = signup_address.gameObject.GetComponent<UILabel>();
 			signup_address.value = string.Empty;
@@ -257,19 +257,19 @@ public class PopPanel : Popup
 		{			
 			UserDataBounder.enableID = false;
 			Popup _popup = PopupManager.OpenPopup(POPTYPE.ONEBUTTON_MESSAGE);
-			_popup.lb_event.text = "Allow letters and numbers only.\n(6~12)";
+			_popup.lb_event.text = MSG.SIGNUP_WRONGNAMETYPE1;
 		}
 		else if (signup_pw.value != signup_pw_confirm.value)
 		{
 			UserDataBounder.enableID = false;
 			Popup _popup = PopupManager.OpenPopup(POPTYPE.ONEBUTTON_MESSAGE);
-			_popup.lb_event.text = "Please check your confirm password.";
+			_popup.lb_event.text = MSG.SIGNUP_WRONGPASSTYPE2;
 		}
 		else if (!(ValidationMember.IsValidPass(signup_pw.value) && ValidationMember.IsValidPass(signup_pw_confirm.value)))
 		{
 			UserDataBounder.enableID = false;
 			Popup _popup = PopupManager.OpenPopup(POPTYPE.ONEBUTTON_MESSAGE);
-			_popup.lb_event.text = "It is the wrong password.";
+			_popup.lb_event.text = MSG.SIGNUP_WRONGPASSTYPE1;
 		}
 		else
 		{
@@ -296,9 +296,9 @@ public class PopPanel : Popup
 		else
 		{
 			Popup _popup = PopupManager.OpenPopup(POPTYPE.ONEBUTTON_MESSAGE);
-			_popup.lb_event.text = "The username that is already registered.";
+			_popup.lb_event.text = MSG.SIGNUP_WRONGNAMETYPE2;
 			
-			Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel("The username that is already registered.");
+			Singleton<PanelManager>.GetInstance.OneBtnMessage.OnPanel(MSG.SIGNUP_WRONGNAMETYPE2);
 		}
 
 		yield return new WaitForSeconds(1.0f);
