@@ -77,9 +77,9 @@ public class CryptoGrapher : Singleton<CryptoGrapher> {
 	/// </summary>
 	public static int GetInt(string _key) {
 		if (PlayerPrefs.HasKey (_key)) {
-			string _temp = DecryptData(PlayerPrefs.GetString(_key));
+			string _decrypted = DecryptData(PlayerPrefs.GetString(_key));
 			int _returnValue = 0;
-			if(int.TryParse(_temp, out _returnValue)) {
+			if(int.TryParse(_decrypted, out _returnValue)) {
 				return _returnValue;
 			}
 			return 0;
@@ -89,9 +89,9 @@ public class CryptoGrapher : Singleton<CryptoGrapher> {
     }
 	public static float GetFloat(string _key) {
 		if (PlayerPrefs.HasKey (_key)) {
-			string _temp = DecryptData(PlayerPrefs.GetString(_key));
+			string _decrypted = DecryptData(PlayerPrefs.GetString(_key));
 			float _returnValue = 0f;
-			if(float.TryParse(_temp, out _returnValue)) {
+			if(float.TryParse(_decrypted, out _returnValue)) {
 				return _returnValue;
 			}
 			return 0f;

@@ -45,10 +45,10 @@ public class EffectSpawner : Singleton<EffectSpawner> {
 			GameObject container=new GameObject(effects[i].type.ToString());
 			container.transform.parent=this.transform;
 			for(int j=0; j<effects[i].length; j++){
-				GameObject temp=Instantiate(effects[i].go) as GameObject;
-				temp.name=j.ToString();
-				temp.transform.parent=container.transform;
-				goArr[j]=temp;
+				GameObject effect=Instantiate(effects[i].go) as GameObject;
+				effect.name=j.ToString();
+				effect.transform.parent=container.transform;
+				goArr[j]=effect;
             }
 			effectDic.Add(effects[i].type, new EffectArray(goArr));
 		}
